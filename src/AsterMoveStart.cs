@@ -1,0 +1,31 @@
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using UnityEngine;
+using Pathfinding;
+
+public class AsterMoveStart : Action
+{
+    public SharedGameObject target;
+
+    public override void OnStart()
+    {
+    }
+
+    /// <summary>
+    /// Clears the stop flag and allows path search and movement, then enables the component;
+    /// succeeds even when no AIPath is found.
+    /// </summary>
+    public override TaskStatus OnUpdate()
+    {
+         var tarTrans = target.Value.GetComponent<AIPath>();
+        if (tarTrans != null)
+        {
+            tarTrans.isStopped = false;
+            tarTrans.canSearch = true;
+            tarTrans.canMove = true;
+            tarTrans.enabled = true;
+        }
+
+        return TaskStatus.Success;
+    }
+}

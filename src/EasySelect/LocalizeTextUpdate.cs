@@ -1,0 +1,9 @@
+namespace EasySelect
+{
+    /// <summary>
+    /// Empty message type; publishing it makes every localized text, material and sprite refresh.
+    /// </summary>
+    public class LocalizeTextUpdate
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace EpicToonFX
+{
+    public class ETFXPitchRandomizer : MonoBehaviour
+    {
+        public float randomPercent = 10.0f;
+        void Start()
+        {
+            // With randomPercent 10 the pitch is scaled by a factor between 0.9 and 1.1, once at
+            // start.
+            transform.GetComponent<AudioSource>().pitch *= 1.0f + Random.Range(-1 * randomPercent / 100, randomPercent / 100);
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using UnityEngine;
+
+public class ProcessCheckManager : SingletonMonoBehaviour<ProcessCheckManager>
+{
+
+    public string saveKey = "ObsEventPlay";
+    
+    public bool IsOBSStartUP()
+    {
+        // Checks only the 64-bit process name; IsStreamToolStartUp covers more names.
+        return CheckProcess("obs64");
+    }
+
+    public bool IsStreamToolStartUp()
+    {
+        bool isStd = false;
+        
+        //配信イベント
+        var obsStates = new List<string>();
+        obsStates.Add("obs");
+        obsStates.Add("obs64");
+        obsStates.Add("XSplit_Broadcaster");
+
+        for (int i = 0; i < obsStates.Count; i++)
+        {
+            if (CheckProcess(obsStates[i]))
+            {
+                isStd = true;
+                break;
+            }
+        }
+
+        return isStd;
+    }
+
+    private bool CheckProcess(string targetName)
+    {
+        //配信イベントを実行済みならチェック終了のチェックはしない
+        if (IsPlayEvent()) return false;
+        
+        // Names are given without the .exe extension, as GetProcessesByName expects.
+        Process[] processy = Process.GetProcessesByName(targetName);
+        bool state = false;
+        if (processy.Length >= 1)
+        {
+            state = true;
+        }
+
+        return state;
+    }
+
+    public bool IsPlayEvent()
+    {
+        bool isPlayed = true;
+            
+        // Only the key's presence counts, so EventReset, which writes 0, still reads as played.
+        if (ES3.KeyExists(saveKey) == false) 
+        {
+            isPlayed = false;
+        }
+
+        return isPlayed;
+    }
+
+    public void UpdateEventState()
+    {
+        ES3.Save<int>(saveKey, 1);
+    }
+
+    public void EventReset()
+    {
+        ES3.Save<int>(saveKey, 0);
+    }
+}

@@ -1,0 +1,46 @@
+using I2.Loc;
+using UnityEngine;
+
+/// <summary>
+/// One timetable entry: when it starts, its level, and which BGM playlist it overrides with.
+/// </summary>
+[CreateAssetMenu(menuName = "LLSD/ScheduleData", fileName = "ScheduleData")]
+public class ScheduleData : ScriptableObject
+{
+    public int scheduleID;
+    [TermsPopup("LESSON")]
+    public string scheduleNameKey;
+    public int hour, min;
+    public ScheduleManager.SCHEDULE_LEVEL level;
+    /// <summary>
+    /// When true, bgmName replaces the default playlist for this entry.
+    /// </summary>
+    public bool customBGM;
+    public string bgmName;
+    public bool useStreamSetting;
+    public string bgmNameStream = "";
+    public bool isLabelHide;
+    [Multiline]
+    public string memo;
+
+    
+    /// <summary>
+    /// Copies every field into a separate object so it can be edited without touching the asset.
+    /// </summary>
+    public ScheduleData Clone()
+    {
+        return new ScheduleData(){ 
+            scheduleID = scheduleID, 
+            scheduleNameKey = scheduleNameKey,
+            hour = hour,
+            min = min,
+            level = level,
+            customBGM = customBGM,
+            useStreamSetting = useStreamSetting,
+            bgmName = bgmName,
+            bgmNameStream = bgmNameStream,
+            isLabelHide = isLabelHide,
+            memo = memo
+        };
+    }
+}

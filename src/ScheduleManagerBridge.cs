@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ScheduleManagerBridge : MonoBehaviour
+{
+    /// <summary>
+    /// Exposes the singleton call as an instance method on a component.
+    /// </summary>
+    public void RestartSchedule() {
+        ScheduleManager.Instance.RestartSchedule();
+    }
+}

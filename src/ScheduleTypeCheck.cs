@@ -1,0 +1,35 @@
+using Animancer;
+using Animancer.FSM;
+using InfimaGames.LowPolyShooterPack;
+using RootMotion.FinalIK;
+using SensorToolkit;
+using BehaviorDesigner.Runtime.Tasks;
+using DG.Tweening;
+using DunGen;
+using UnityEngine;
+using UniRx;
+using BehaviorDesigner.Runtime;
+using HighlightPlus;
+using UnityEngine.Animations;
+using static UnityEngine.SystemInfo;
+
+//スケジュールの種類IDを判定する
+public class ScheduleTypeCheck : Conditional
+{
+    public int checkID;
+
+    public override void OnStart()    {
+    }
+
+    public override TaskStatus OnUpdate()    {
+        // The schedule is read again on every update. The task succeeds only on an exact match
+        // with checkID.
+        var isDis = ScheduleManager.Instance.GetCurrentSchedule().scheduleID;
+
+        //成功
+        if (isDis == checkID)
+            return TaskStatus.Success;
+        else
+            return TaskStatus.Failure;
+    }
+}
