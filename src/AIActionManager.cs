@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UniRx.Toolkit;
 using UniRx;
 using UnityEngine.Events;
 using System;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using RotaryHeart.Lib.SerializableDictionary;
 using System;
 using System.Linq;
-using HighlightPlus;
 using UnityEngine.UI;
 using UniRx;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.AI;
 using BehaviorDesigner.Runtime;
 using DunGen;
 using Animancer;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CrazyMinnow.SALSA;
 using UnityEngine;
 using UnityEngine.Serialization;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UniRx;
 using UniRx.Triggers;
-using MagicaCloth;
 using DG.Tweening;
 using Rewired;
 

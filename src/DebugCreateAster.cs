@@ -1,6 +1,5 @@
 using UnityEngine;
 using Pathfinding;
-using Animancer.Units;
 using SensorToolkit;
 
 public class DebugCreateAster : MonoBehaviour

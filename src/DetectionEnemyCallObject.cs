@@ -1,5 +1,4 @@
 using System.Linq;
-using Animancer.Units;
 using Pathfinding;
 using SensorToolkit;
 using UnityEngine;

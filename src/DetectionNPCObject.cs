@@ -1,4 +1,3 @@
-using Animancer.Units;
 using Pathfinding;
 using SensorToolkit;
 using UnityEngine;

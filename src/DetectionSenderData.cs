@@ -1,7 +1,4 @@
 using Animancer;
-using Animancer.FSM;
-using InfimaGames.LowPolyShooterPack;
-using RootMotion.FinalIK;
 using SensorToolkit;
 using BehaviorDesigner.Runtime.Tasks;
 using DG.Tweening;

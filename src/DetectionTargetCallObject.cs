@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.Playables;
 using Animancer;
-using DarkTonic.MasterAudio;
 using UniRx;
 using UniRx.Triggers;
 

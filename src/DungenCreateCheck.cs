@@ -7,7 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Pathfinding;
-using Rewired;
 
 
 /// <summary>

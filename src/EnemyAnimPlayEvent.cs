@@ -6,8 +6,6 @@ using SensorToolkit;
 using UniRx;
 using UniRx.Triggers;
 using DG.Tweening;
-using UnityEngine.AI;
-using DarkTonic.MasterAudio;
 using BehaviorDesigner.Runtime;
 
 public class EnemyAnimPlayEvent : EnemyEventBase
@@ -32,5 +30,46 @@ public class EnemyAnimPlayEvent : EnemyEventBase
             {
                 EventEnd();
             }).AddTo(this.gameObject);
+    }
+
+    /// <summary>
+    /// Stops the enemy and plays one of animClip; the event ends with the clip or when the ray
+    /// sensor detects something.
+    /// </summary>
+    public void PlayAnim()
+    {
+        if (!IsStateExecutableEvent() || animClip.Count == 0)
+        {
+            return;
+        }
+
+        eventManager.OnEventStart();
+        ai.DisableBehavior();
+        tmpState = anim.Play(animClip.RandomAt(), 0.2f);
+        tmpState.Speed = animPlaySpeed;
+        tmpState.Events.OnEnd = EventEnd;
+        sensor.enabled = true;
+        isPlayEvent = true;
+    }
+
+    public void EventEnd()
+    {
+        if (!isPlayEvent)
+        {
+            return;
+        }
+
+        isPlayEvent = false;
+        sensor.enabled = false;
+        eventManager.OnEventEnd();
+        ai.EnableBehavior();
+        if ((bool)ai.GetVariable("IsChase").GetValue())
+        {
+            anim.Play(settingdata.data.run, 0.2f);
+        }
+        else
+        {
+            anim.Play(settingdata.data.walk, 0.2f);
+        }
     }
 }

@@ -2,7 +2,6 @@ using SensorToolkit;
 using UnityEngine;
 using BehaviorDesigner.Runtime;
 using HighlightPlus;
-using UnityEngine.AI;
 using DunGen;
 using DarkTonic.MasterAudio;
 using UnityEngine.Events;
@@ -39,7 +38,7 @@ public class EnemyBase : MonoBehaviour
                     DelayBGMChange();
                     MasterAudio.PlaySound("DiscoverSE");
                     //発見時
-                    if (hideEvent.hideMode == EnemyHideEvent.HIDE_MODE.NORMAL)
+                    if (hideEvent.hideMode == EnemyHideEvent.HIDE_MODE.NOMAL)
                     {
                         SingletonMonoBehaviour<EnemyVoiceManager>.Instance.PlayFound();
                     }
@@ -54,7 +53,7 @@ public class EnemyBase : MonoBehaviour
                     //見失ったら
                     if (chaseCheck)
                     {
-                        if (SingletonMonoBehaviour<EnemyVersionManager>.Instance.CurrentVersion() == EnemyVersionManager.ENEMY_VERSION.VER1)
+                        if (SingletonMonoBehaviour<EnemyVersionManager>.Instance.CurrentVersion() == EnemyVersionManager.VERSION.UPDATE1)
                         {
                             lostEvent.PlayAnim();
                             SingletonMonoBehaviour<EnemyVoiceManager>.Instance.PlayLostCanselVoice();

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DarkTonic.MasterAudio;
 using System;
 using UniRx;
 using UniRx.Triggers;

@@ -6,9 +6,7 @@ using UniRx;
 using UniRx.Triggers;
 using BehaviorDesigner.Runtime;
 using System;
-using UnityEngine.AI;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 //
 //エンカウントイベントの選定

@@ -1,15 +1,11 @@
-using RogoDigital.Lipsync;
 using System;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
 using EasySelect;
 using Animancer;
-using Cinemachine;
 using UnityEngine.Rendering;
 using DunGen;
-using World.Environment.Toggle;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Enemy hiding in the player's room: picks a hide point when the player enters or stays in a hide

@@ -1,4 +1,3 @@
-using RogoDigital.Lipsync;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
@@ -7,10 +6,7 @@ using UnityEngine.UI;
 using EasySelect;
 using SensorToolkit;
 using Animancer;
-using Cinemachine;
 using UnityEngine.Rendering;
-using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using Pathfinding;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using RogoDigital.Lipsync;
 using System;
 using UniRx;
 using UniRx.Triggers;
@@ -9,10 +8,7 @@ using EasySelect;
 using SensorToolkit;
 using Animancer;
 using Pathfinding;
-using Cinemachine;
 using UnityEngine.Rendering;
-using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using Pathfinding;
 using DarkTonic.MasterAudio;
 

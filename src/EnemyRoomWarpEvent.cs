@@ -1,11 +1,9 @@
-using RogoDigital.Lipsync;
 using System;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
 using EasySelect;
 using Animancer;
-using Cinemachine;
 using UnityEngine.Rendering;
 using DunGen;
 

@@ -1,4 +1,3 @@
-using RogoDigital.Lipsync;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
@@ -7,9 +6,7 @@ using UnityEngine.UI;
 using EasySelect;
 using SensorToolkit;
 using Animancer;
-using Cinemachine;
 using UnityEngine.Rendering;
-using DarkTonic.MasterAudio;
 
 public partial class EnemyTrapSetEvent : EnemyEventBase
 {

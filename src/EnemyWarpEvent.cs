@@ -7,7 +7,6 @@ using UniRx;
 using UniRx.Triggers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.VFX;
 
 /// <summary>
 /// プレイヤーがエンカウントしたらワープさせる

@@ -1,5 +1,4 @@
 using EasySelect;
-using Rewired;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UniRx;

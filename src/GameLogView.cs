@@ -26,7 +26,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
           .Subscribe(x => {
 
               // Each mode needs itemData; events without it show no log line.
-              if (x.mode == EasySelectInventoryItemValueChange.MODE.GET)
+              if (x.mode == EasySelectInventoryItemValueChange.MODE.CREATE)
               {
                   if (x.itemData != null)
                   {
@@ -132,8 +132,8 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         // branches build the text in opposite orders.
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
-            // Outside MAIN mode the verb is replaced by CreateMozibake output of the given length.
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            // Outside NOMAL mode the verb is replaced by CreateMozibake output of the given length.
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", name, "を拾った");
             else
                 itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
@@ -141,7 +141,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         }
         else
         {
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", "GET ", name);
             else
                 itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(4), name);
@@ -163,7 +163,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
 
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", name, "を捨てた");
             else
                 itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
@@ -171,7 +171,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         }
         else
         {
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", "DROP ", name);
             else
                 itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(5), name);
@@ -195,7 +195,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
 
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", name, "を使用した");
             else
                 itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
@@ -203,7 +203,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         }
         else
         {
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", "USE ", name);
             else
                 itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(6), name);
@@ -226,7 +226,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
 
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", name, "を装備した");
             else
                 itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(5));
@@ -237,7 +237,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
             // This value is always overwritten by the branch below.
             itemg = string.Format("{0}{1}", "Equip ", name);
 
-            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.MAIN)
+            if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
                 itemg = string.Format("{0}{1}", "Equip ", name);
             else
                 itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(7), name);

@@ -147,7 +147,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
     public void UpdatePlayerState()
     {
-        if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.PLAYER_STATE.NONE)
+        if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.PLAYER_STATE.NOMAL)
         {
             inventoryInput.inputEnabled = true;
         }
@@ -177,9 +177,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         else if (state == GAME_STATE.PLAY)
         {
             inventoryGUI.Show();
-            // Inventory input in PLAY also needs the player to be in the NONE state, matching
+            // Inventory input in PLAY also needs the player to be in the NOMAL state, matching
             // UpdatePlayerState.
-            if (playerState == PlayerStateManager.PLAYER_STATE.NONE)
+            if (playerState == PlayerStateManager.PLAYER_STATE.NOMAL)
             {
                 inventoryInput.inputEnabled = true;
             }

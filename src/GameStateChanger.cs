@@ -1,4 +1,3 @@
-using DunGen.Demo;
 using UnityEngine;
 
 public class GameStateChanger : MonoBehaviour

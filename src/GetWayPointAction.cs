@@ -27,7 +27,7 @@ public class GetWayPointAction : Action
     /// <returns></returns>
     public override TaskStatus OnUpdate()
     {
-        // n falls in 0 to 99, so about 70% of picks use RANGER mode and about 30% use a point near
+        // n falls in 0 to 99, so about 70% of picks use any point and about 30% use a point near
         // the player. A new number is drawn on every tick.
         int n = UnityEngine.Random.Range(0, 100);
 
@@ -38,11 +38,11 @@ public class GetWayPointAction : Action
             WayPointData point = null;
             if (n >= 30)
             {
-                point = SingletonMonoBehaviour<WayPointManager>.Instance.GetRandomPoint(WayPointManager.GET_MODE.RANGER);
+                point = SingletonMonoBehaviour<WayPointManager>.Instance.GetRandomPoint();
             }
             else
             {
-                point = SingletonMonoBehaviour<WayPointManager>.Instance.GetRandomPointPlayerNear(WayPointManager.GET_MODE.GAME_SYSTEM);
+                point = SingletonMonoBehaviour<WayPointManager>.Instance.GetRandomPointPlayerNear();
             }
 
             if(point != null)

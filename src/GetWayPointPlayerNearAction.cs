@@ -27,11 +27,11 @@ public class GetWayPointPlayerNearAction : Action
     /// <returns></returns>
     public override TaskStatus OnUpdate()
     {
-        // Keeps any existing point and only asks for a RANGER point near the player when movePoint
+        // Keeps any existing point and only asks for a point near the player when movePoint
         // is empty.
         if(movePoint.Value == null)
         {
-            WayPointData point = SingletonMonoBehaviour<WayPointManager>.Instance.GetRandomPointPlayerNear(WayPointManager.GET_MODE.RANGER);
+            WayPointData point = SingletonMonoBehaviour<WayPointManager>.Instance.GetRandomPointPlayerNear();
             if(point != null)
             {
                 movePoint.Value = point.gameObject;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Animancer;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using SensorToolkit;
 using UniRx;

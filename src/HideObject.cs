@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
-using DarkTonic.MasterAudio;
 using EasySelect;
 using SensorToolkit;
 using UniRx;
@@ -35,9 +34,9 @@ public class HideObject : MAPlaySE
 
     public void Exec()
     {
-        // Entering is allowed only from the DEFAULT player state, so a second use while hiding
+        // Entering is allowed only from the NOMAL player state, so a second use while hiding
         // does nothing.
-        if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.STATE.DEFAULT)
+        if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.PLAYER_STATE.NOMAL)
         {
             SingletonMonoBehaviour<PlayerStateManager>.Instance.EnterHideArea(this);
         }

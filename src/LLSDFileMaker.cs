@@ -1,5 +1,4 @@
 using System.IO;
-using MoreMountains.Tools;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using BehaviorDesigner.Runtime;
 using DG.Tweening;
 using EasySelect;
-using DialogueQuests;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;

@@ -1,11 +1,9 @@
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.UI;
 #if UNITY_EDITOR
 using TMPro;
 using UnityEditor;
 #endif
-using Sirenix.OdinInspector;
 using System;
 using DialogueQuests;
 using UniRx;

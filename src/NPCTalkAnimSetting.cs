@@ -107,8 +107,8 @@ public class NPCTalkAnimSetting : MonoBehaviour {
         }
 
         //キャラクターにトークモーションを設定
-        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.CHARACTER) {
-            // Blinking and the look animator are turned off only for CHARACTER targets.
+        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.HUMAN) {
+            // Blinking and the look animator are turned off only for HUMAN targets.
             skinUtil.BlinkEnabled(false);   //瞬きの無効化
             if (flook != null) {
                 flook.enabled = false;          //視線
@@ -139,7 +139,7 @@ public class NPCTalkAnimSetting : MonoBehaviour {
         SingletonMonoBehaviour<VirtualCamera>.Instance.ResetCamera();
 
         //キャラクターにトークモーションを設定
-        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.CHARACTER) {
+        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.HUMAN) {
             // Shapes are reset before blinking resumes.
             skinUtil.ResetBlendShape();
             skinUtil.BlinkEnabled(true);
@@ -158,7 +158,7 @@ public class NPCTalkAnimSetting : MonoBehaviour {
     /// トリガーに設定したテキストを参照したアニメーションを再生する
     /// </summary>
     public void PlayAnim(AnimationClip clip) {
-        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.CHARACTER) {
+        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.HUMAN) {
             // A clip that is already playing is left alone so it does not restart. Otherwise it
             // fades in over 0.2 seconds.
             if (anim.IsPlayingClip(clip) == false) {
@@ -173,7 +173,7 @@ public class NPCTalkAnimSetting : MonoBehaviour {
     /// デフォルトアニメーションに戻す
     /// </summary>
     public void ResetAnim() {
-        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.CHARACTER) {
+        if (targetType == NPCTalkAnimEventSender.TARGET_TYPE.HUMAN) {
             if (anim.IsPlayingClip(defaultAnim) == false) {
                 anim.Play(defaultAnim, 0.2f);
             } else {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BehaviorDesigner.Runtime.Tasks.Unity.Math;
 using DarkTonic.MasterAudio;
 using DG.Tweening;
 using UniRx;

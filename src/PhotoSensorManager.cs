@@ -1,6 +1,4 @@
-using DarkTonic.MasterAudio;
 using DG.Tweening;
-using DunGen.Demo;
 using SensorToolkit;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,6 @@
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
-using BlendShapeMotionSystem;
 
 /// <summary>
 /// PlayBlendShape.cs

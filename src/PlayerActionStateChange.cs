@@ -8,9 +8,9 @@ public class PlayerActionStateChange : MonoBehaviour
     {
         if (onStart)
         {
-            // Actions start only from NONE and end only from ACTION, so repeated calls in the
+            // Actions start only from NOMAL and end only from ACTION, so repeated calls in the
             // wrong state do nothing.
-            if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.PLAYER_STATE.NONE) SingletonMonoBehaviour<PlayerStateManager>.Instance.PlayAction();
+            if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.PLAYER_STATE.NOMAL) SingletonMonoBehaviour<PlayerStateManager>.Instance.PlayAction();
         }
         else
         {

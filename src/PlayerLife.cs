@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 
 using UniRx;
-using MoreMountains.Tools;
 using UnityEngine.Events;
 
 public class PlayerLife : MonoBehaviour
@@ -44,15 +43,15 @@ public class PlayerLife : MonoBehaviour
         {
             switch (SingletonMonoBehaviour<LevelManager>.Instance.Load())
             {
-                case LevelManager.Difficulty.HARD:
+                case LevelManager.LEVEL.HARD:
                     dmgRate = 1.5f;
                     break;
 
-                case LevelManager.Difficulty.CRAZY:
+                case LevelManager.LEVEL.VERY_HARD:
                     dmgRate = 3f;
                     break;
 
-                case LevelManager.Difficulty.EASY:
+                case LevelManager.LEVEL.EASY:
                     dmgRate = 0.5f;
                     break;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using UniRx;
 using UniRx.Triggers;
 using DG.Tweening;
-using ECM.Components;
 using ECM.Controllers;
 
 public class PlayerMoveAnimancer : MonoBehaviour

@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.AI;
 using EasySelect;
-using Rewired;
 using System;
 using ECM.Controllers;
 using UniRx;

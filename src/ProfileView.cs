@@ -4,7 +4,6 @@ using EasySelect;
 using UniRx;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using TMPro;
 
 /// <summary>
 /// Character profile browser; next and previous wrap around the list, which must not be empty.

@@ -1,7 +1,4 @@
 using Animancer;
-using Animancer.FSM;
-using InfimaGames.LowPolyShooterPack;
-using RootMotion.FinalIK;
 using SensorToolkit;
 using BehaviorDesigner.Runtime.Tasks;
 using DG.Tweening;
@@ -9,9 +6,6 @@ using DunGen;
 using UnityEngine;
 using UniRx;
 using BehaviorDesigner.Runtime;
-using HighlightPlus;
-using UnityEngine.Animations;
-using static UnityEngine.SystemInfo;
 
 /// <summary>
 /// Succeeds when the sensor on the target detects any object at all, whatever it is.

@@ -1,4 +1,3 @@
-using DarkTonic.MasterAudio;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +7,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
 using EasySelect;
-using Sirenix.Serialization;
 
 /// <summary>
 /// Slot screen that serves save, load and a scripted mode where saving leads to wiping every slot.

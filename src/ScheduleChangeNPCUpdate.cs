@@ -1,7 +1,6 @@
 using UnityEngine;
 using BehaviorDesigner.Runtime;
 using UniRx;
-using UnityEngine.AI;
 
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UniRx.Toolkit;
 using UniRx;
 using System;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using DG.Tweening;
 using UniRx;
 using UniRx.Triggers;
-using DarkTonic.MasterAudio;
-using I2.Loc;
 using System;
 using UnityEngine.Events;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UniRx;
 using System;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Reveals bodyLabel's original text gradually, either one character per tick through UniRx or with

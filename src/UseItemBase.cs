@@ -1,5 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
 
 /// <summary>
 /// Base for usable items. Use does nothing unless a subclass overrides it. The effect fields are

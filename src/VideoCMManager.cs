@@ -1,7 +1,6 @@
 #if UNITY_EDITOR
 using UnityEditor;
 #endif
-using Tool;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using DunGen;
-using DunGen.Demo;
 using UnityEngine;
 using UnityEngine.Serialization;
 

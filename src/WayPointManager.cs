@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DunGen;
-using DunGen.Demo;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

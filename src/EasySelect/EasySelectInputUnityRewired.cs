@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rewired;
-using Rewired.UI;
 using UniRx;
 
 namespace EasySelect{

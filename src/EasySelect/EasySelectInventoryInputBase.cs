@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using Rewired;
-using Rewired.UI;
 using DG.Tweening;
 using UniRx;
 

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using Pathfinding;
-using RayFire;
 using UniRx;
 using UniRx.Triggers;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Rewired.UI.ControlMapper;
 using UniRx;
 using UnityEngine;
 using UnityEngine.Events;

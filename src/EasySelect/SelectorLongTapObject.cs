@@ -1,5 +1,4 @@
 using UnityEngine;
-using EasySelect.UI;
 namespace EasySelect
 {
     public class SelectorLongTapObject : SelectorObject

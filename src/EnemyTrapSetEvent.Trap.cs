@@ -1,0 +1,48 @@
+using System.Linq;
+using Animancer;
+using UnityEngine;
+
+public partial class EnemyTrapSetEvent
+{
+    /// <summary>
+    /// Stops the enemy on the trap area while the set clip plays; the trap is made when it ends.
+    /// No trap is set once trapSetMax traps are waiting.
+    /// </summary>
+    public void SetTrapEvent(TrapAreaObject tao)
+    {
+        if (!CheckSetTrap(tao))
+        {
+            return;
+        }
+        if (FindObjectsOfType<TrapCreateData>().Count(x => x.isSet) >= trapSetMax)
+        {
+            return;
+        }
+
+        tmpTrapArea = tao;
+        eventManager.OnEventStart();
+        ai.DisableBehavior();
+        tmpState = anim.Play(settingdata.data.idle, 0.2f);
+        tmpState.Events.OnEnd = AnimationComplate;
+    }
+
+    public void EventEnd()
+    {
+        if (tmpTrapArea != null)
+        {
+            tmpTrapArea.data.CreateTrap();
+            tmpTrapArea = null;
+        }
+
+        eventManager.OnEventEnd();
+        ai.EnableBehavior();
+        if ((bool)ai.GetVariable("IsChase").GetValue())
+        {
+            anim.Play(settingdata.data.run, 0.2f);
+        }
+        else
+        {
+            anim.Play(settingdata.data.walk, 0.2f);
+        }
+    }
+}
