@@ -162,6 +162,7 @@ public class PlayerStateManager : SingletonMonoBehaviour<PlayerStateManager>
         hideMoveSequence.OnComplete(() => {
 
             state = PLAYER_STATE.HIDE;
+            MessageBroker.Default.Publish(state);
             // Hiding input is enabled only once fully inside, with 5 passed on to InputEnabled.
             hideInput.InputEnabled(5);
             Debug.Log("隠れた");

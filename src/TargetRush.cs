@@ -10,7 +10,7 @@ public class TargetRush : MonoBehaviour
         IDLE,   //待機
         SET_TARGET,
         COUNTDOWN, //カウントダウン（終わったらオブジェクトを投下する）
-        DROP = 2,
+        DROP,
     }
 
     public STATE state = STATE.IDLE;
@@ -39,11 +39,11 @@ public class TargetRush : MonoBehaviour
             {
                 countDonwTimer -= Time.deltaTime;
 
-                // Once the timer runs out, dropEvent fires on every later frame until ThrowObject
-                // puts the state back to IDLE.
+                // Once the timer runs out, dropEvent fires once; ThrowObject puts the state back to
+                // IDLE.
                 if (countDonwTimer <= 0)
                 {
-                    state = STATE.COUNTDOWN;
+                    state = STATE.DROP;
                     dropEvent.Invoke();
                 }
             })

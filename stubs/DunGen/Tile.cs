@@ -58,7 +58,8 @@ namespace DunGen
             FindTile();
         }
 
-        private void Update()
+        // In the physics step, as DunGen's tile triggers do, so a move is seen before the next Update.
+        private void FixedUpdate()
         {
             FindTile();
         }

@@ -1,5 +1,5 @@
-// Stand-in for I2 Localization's LocalizationManager (I2.Loc): terms read from I2Terms.tsv next to
-// the running program (shipped from src/Resources/I2Terms.tsv). First row: "Key" then one column
+// Stand-in for I2 Localization's LocalizationManager (I2.Loc): terms read from Resources/I2Terms.tsv beside
+// the running program (copied there from src/Resources/I2Terms.tsv). First row: "Key" then one column
 // per language; each further row: term, then its text in each language. CurrentLanguage starts as
 // the first language (again after EngineLoop.OnReset); GetTranslation returns null for an unknown term or an empty cell.
 using System;
@@ -58,7 +58,7 @@ namespace I2.Loc
             }
             languages = new List<string>();
             terms = new Dictionary<string, string[]>();
-            string path = Path.Combine(AppContext.BaseDirectory, fileName);
+            string path = Path.Combine(AppContext.BaseDirectory, "Resources", fileName);
             if (File.Exists(path))
             {
                 string[] lines = File.ReadAllLines(path);

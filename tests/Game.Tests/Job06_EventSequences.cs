@@ -1,0 +1,88 @@
+using UnityEngine;
+using Xunit;
+
+public class Job06_EventSequences : EngineTest
+{
+    static T Step<T>(AIActionDataSet set) where T : AIAction
+    {
+        var a = Make<T>(typeof(T).Name, set.gameObject);
+        set.actionData.Add(a);
+        return a;
+    }
+
+    static GameObject Hidden(string name)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        return go;
+    }
+
+    [Fact]
+    public void TriggerPlaysStepsInOrderWaitsAndHandsOnToTheNextSet()
+    {
+        var set = Make<AIActionDataSet>("Set");
+        set.owner = AIActionDataSet.OWNER_TYPE.ONE;
+        var show = Step<ActionSetActive>(set);
+        show.setTarget = Hidden("Door");
+        Step<ActionWait>(set).timeSec = 0.5f;
+        var next = Make<AIActionDataSet>("Next");
+        Step<ActionSetNextActionDataSet>(set).dataSet = next;
+        var show2 = Step<ActionSetActive>(next);
+        show2.setTarget = Hidden("Light");
+        var trigger = Make<AIActionTrigger>("Trigger");
+        trigger.dataSet = set;
+        trigger.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        var npc = Make<AIActionManager>("Npc");
+        npc.transform.position = new Vector3(0, 0, 5);
+        npc.gameObject.AddComponent<BoxCollider>();
+        npc.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+        EngineLoop.Step();
+        Assert.Equal(AIActionManager.STATE.STOP, npc.actionState);
+
+        npc.transform.position = Vector3.zero;
+        EngineLoop.Step(2);
+        Assert.True(show.setTarget.activeSelf);
+        Assert.True(set.isLock);
+        EngineLoop.Step(20);
+        Assert.False(show2.setTarget.activeSelf);
+        EngineLoop.Step(20);
+        Assert.True(show2.setTarget.activeSelf);
+        Assert.False(set.isLock);
+        EngineLoop.Step(3);
+        Assert.Equal(AIActionManager.STATE.STOP, npc.actionState);
+        Assert.Equal(1, npc.currentID);
+    }
+
+    [Fact]
+    public void ReceiverStartsOnItsEventOrWhenReEnabledAndCanselStopsTheSequence()
+    {
+        var exec = Make<AIActionReciveExec>("Receiver");
+        exec.eventID = 7;
+        exec.isEnabled = false;
+        var set = Make<AIActionDataSet>("Set", exec.gameObject);
+        var wait = Step<ActionExternalEvent>(set);
+        var show = Step<ActionSetActive>(set);
+        show.setTarget = Hidden("Door");
+        var send = Make<AIActionReciveSend>("Sender");
+        send.eventID = 7;
+        EngineLoop.Step();
+        exec.gameObject.AddComponent<AIActionManager>().actionDataSet = set;
+        bool stopped = false;
+        exec.manager = exec.GetComponent<AIActionManager>();
+        exec.manager.actionStopEvent.AddListener(() => stopped = true);
+
+        send.Send();
+        EngineLoop.Step(2);
+        Assert.True(exec.isHold);
+        Assert.Equal(AIActionManager.STATE.STOP, exec.manager.actionState);
+        exec.SetEnabled(true);
+        EngineLoop.Step(2);
+        Assert.Equal(AIActionManager.STATE.PLAY, exec.manager.actionState);
+        exec.manager.Cansel();
+        wait.isComplate = true;
+        EngineLoop.Step(3);
+        Assert.True(stopped);
+        Assert.False(show.setTarget.activeSelf);
+        Assert.Equal(AIActionManager.STATE.STOP, exec.manager.actionState);
+    }
+}
