@@ -23,6 +23,7 @@ public class AIActionReciveExec : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        GetManager();
         // Take(1) ends the subscription after the first match, so a held trigger stays held until
         // SetEnabled(true).
         MessageBroker.Default.Receive<AIActionReciveData>()
@@ -49,7 +50,6 @@ public class AIActionReciveExec : MonoBehaviour
     /// </summary>
     void GetManager()
     {
-        // Gets or adds a manager; this is not called from Start, so manager must already be set.
         manager = gameObject.GetComponent<AIActionManager>();
         if (manager == null)
         {

@@ -21,6 +21,7 @@ public class RayFireExploadObject : MonoBehaviour
     void Start()
     {
         state = EXPLOAD_STATE.NONE;
+        InitSetting();
     }
 
 

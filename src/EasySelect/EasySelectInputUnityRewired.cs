@@ -7,7 +7,7 @@ namespace EasySelect{
 		public string keymapName = "Interact";
 		public Player _player;
 
-        private void Start(){
+        private void Awake(){
             _player = ReInput.players.GetPlayer(0);
         }
 

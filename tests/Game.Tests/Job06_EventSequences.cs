@@ -54,7 +54,7 @@ public class Job06_EventSequences : EngineTest
     }
 
     [Fact]
-    public void ReceiverStartsOnItsEventOrWhenReEnabledAndCanselStopsTheSequence()
+    public void ReceiverHeldUntilReEnabledStartsTheSequenceAndTheStopKeyCansels()
     {
         var exec = Make<AIActionReciveExec>("Receiver");
         exec.eventID = 7;
@@ -63,26 +63,28 @@ public class Job06_EventSequences : EngineTest
         var wait = Step<ActionExternalEvent>(set);
         var show = Step<ActionSetActive>(set);
         show.setTarget = Hidden("Door");
+        var manager = exec.gameObject.AddComponent<AIActionManager>();
+        manager.actionDataSet = set;
+        bool stopped = false;
+        manager.actionStopEvent.AddListener(() => stopped = true);
+        Make<ActionManagerStopInput>().manager = manager;
         var send = Make<AIActionReciveSend>("Sender");
         send.eventID = 7;
         EngineLoop.Step();
-        exec.gameObject.AddComponent<AIActionManager>().actionDataSet = set;
-        bool stopped = false;
-        exec.manager = exec.GetComponent<AIActionManager>();
-        exec.manager.actionStopEvent.AddListener(() => stopped = true);
 
         send.Send();
         EngineLoop.Step(2);
         Assert.True(exec.isHold);
-        Assert.Equal(AIActionManager.STATE.STOP, exec.manager.actionState);
+        Assert.Equal(AIActionManager.STATE.STOP, manager.actionState);
         exec.SetEnabled(true);
         EngineLoop.Step(2);
-        Assert.Equal(AIActionManager.STATE.PLAY, exec.manager.actionState);
-        exec.manager.Cansel();
+        Assert.Equal(AIActionManager.STATE.PLAY, manager.actionState);
+        Rewired.VirtualInput.Press("Enter");
+        EngineLoop.Step();
         wait.isComplate = true;
         EngineLoop.Step(3);
         Assert.True(stopped);
         Assert.False(show.setTarget.activeSelf);
-        Assert.Equal(AIActionManager.STATE.STOP, exec.manager.actionState);
+        Assert.Equal(AIActionManager.STATE.STOP, manager.actionState);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EasySelect;
 using HighlightPlus;
 using Rewired;
@@ -8,20 +9,15 @@ using Xunit;
 
 public class Job10_Interact : EngineTest
 {
-    static EasySelectBase Eye()
+    static EasySelectGUI Eye()
     {
         Make<EasySelectInventoryCore>();
+        Make<EasySelectLangManagerBase>();
         var eye = Make<EasySelectBase>();
         eye.raySensor = eye.gameObject.AddComponent<RaySensor>();
-        var input = eye.gameObject.AddComponent<EasySelectInputUnityRewired>();
-        input.selector = eye;
-        return eye;
-    }
-
-    static EasySelectGUI Gui(EasySelectBase eye)
-    {
-        Make<EasySelectLangManagerBase>();
+        eye.gameObject.AddComponent<EasySelectInputUnityRewired>().selector = eye;
         var gui = eye.gameObject.AddComponent<EasySelectGUI>();
+        gui.selector = eye;
         gui.nameLabel = Make<LocalizeText>(); gui.nameLabel.label = gui.nameLabel.gameObject.AddComponent<Text>();
         gui.reticleImage = Make<Image>(); gui.defaultReticle = new Texture2D(16, 16);
         gui.longtapCanvas = Make<CanvasGroup>(); gui.longtapValueImg = Make<Image>(); gui.longtapValueText = Make<Text>();
@@ -44,8 +40,7 @@ public class Job10_Interact : EngineTest
     public void LookingAtADoorHighlightsItAndInteractOpensIt()
     {
         Make<AstarPath>();
-        var eye = Eye();
-        var gui = Gui(eye);
+        var gui = Eye();
 
         var door = Target<SelectorDoorObject>("Door");
         door.col = door.GetComponent<Collider>();
@@ -59,7 +54,7 @@ public class Job10_Interact : EngineTest
         door.gameObject.SetActive(true);
         EngineLoop.Step(2);
 
-        Assert.Same(door, eye.interactTarget);
+        Assert.Same(door, gui.selector.interactTarget);
         Assert.True(door.GetComponent<HighlightEffect>().highlighted);
         Assert.Equal("Back", gui.nameLabel.label.text);
 
@@ -76,8 +71,7 @@ public class Job10_Interact : EngineTest
         var psm = Make<PlayerStateManager>(); psm.enabled = false;
         psm.player = new GameObject("Player");
         var fpc = psm.player.AddComponent<BaseFirstPersonControllerRewired>(); fpc.enabled = false;
-        var eye = Eye();
-        var gui = Gui(eye);
+        var gui = Eye();
         var tap = Target<SelectorLongTapObject>("Box");
         tap.gainValue = 50;
         int done = 0;
@@ -90,16 +84,60 @@ public class Job10_Interact : EngineTest
         Assert.False(fpc.isControll);
         Assert.Equal(0.6f, gui.longtapCanvas.alpha);
         Assert.Equal("24%", gui.longtapValueText.text);
-        VirtualInput.SetButton("Interact", false);
+        tap.ExitTrigger();                      // the box leaves the view while held
         EngineLoop.Step(2);
-        Assert.True(fpc.isControll);
+        tap.ResetTrigger();
+        EngineLoop.Step(30);
+        Assert.True(fpc.isControll);            // the tap ended and stays cancelled until release
+        Assert.False(tap.isLongTap);
         Assert.Equal(0, done);
 
+        VirtualInput.SetButton("Interact", false);
+        EngineLoop.Step();
         VirtualInput.SetButton("Interact", true);
         EngineLoop.Step(120);
         Assert.Equal(1, done);
         Assert.True(fpc.isControll);
-        Assert.Null(eye.interactTarget);
+        Assert.Null(gui.selector.interactTarget);
         Assert.Equal(0f, gui.longtapCanvas.alpha);
+    }
+
+    [Fact]
+    public void ALockNeedsTheKeyInTheSelectedSlotAndUsesItUp()
+    {
+        var key = ScriptableObject.CreateInstance<EasySelectInventoryData>();
+        key.itemID = 7; key.maxValue = 1;
+        key.selectorData = ScriptableObject.CreateInstance<SelectorObjectData>();
+        key.prefab = PrefabAsset.Create("Key");
+        key.prefab.AddComponent<Rigidbody>(); key.prefab.AddComponent<SelectorInventoryItemObject>();
+        var inv = Make<EasySelectInventoryCore>();
+        inv.dataBase = inv.gameObject.AddComponent<EasySelectInventoryDataBase>();
+        inv.dataBase.dataList = new List<EasySelectInventoryData> { key };
+        var pm = inv.prefabManager = inv.gameObject.AddComponent<EasySelectInventoryPrefabManager>();
+        pm.inventory = inv; pm.itemRoot = new GameObject("Hand").transform;
+        pm.input = inv.gameObject.AddComponent<EasySelectInventoryInputBase>();
+        pm.input.inventory = inv;
+        var lk = Target<SelectorIInventoryItemUseObject>("Lock");
+        lk.targetItemData = key;
+        lk.notPossessionItemsData = lk.data;
+        lk.possessionItemsData = ScriptableObject.CreateInstance<SelectorObjectData>();
+        lk.possessionItemsData.nameKey = "SYSTEM/Yes";
+        int opened = 0, refused = 0;
+        lk.onInteractComplateEvent.AddListener(() => opened++);
+        lk.onInteractErrorEvent.AddListener(() => refused++);
+        lk.gameObject.SetActive(true);
+        EngineLoop.Step();
+
+        lk.InteractStart();
+        Assert.Equal(1, refused);
+        inv.AddItem(7);
+        Assert.Equal("SYSTEM/Yes", lk.data.nameKey);
+        Assert.NotNull(pm.currentItem);
+        lk.InteractStart();
+        EngineLoop.Step();
+        Assert.Equal(1, opened);
+        Assert.True(lk == null);
+        Assert.Equal(0, inv.GetItemValue(7));
+        Assert.True(pm.currentItem == null);
     }
 }

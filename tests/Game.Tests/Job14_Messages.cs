@@ -52,4 +52,54 @@ public class Job14_Messages : EngineTest
         Assert.Equal(MessageView.STATE.HIDE, mv.state);
         Assert.Equal(0, bridge.data.currentPoint);
     }
+
+    [Fact]
+    public void TheTalkSceneTypesEachLineAndWaitsForScrollBeforeTheNext()
+    {
+        Make<EasySelectLangManagerBase>();
+        var dm = Make<DokimemoManager>();
+        dm.dokimemoCanvas = Make<CanvasGroup>(); dm.fadeCanvas = Make<CanvasGroup>();
+        dm.talkGuiCanvas = Make<CanvasGroup>(); dm.charaImage = Make<CanvasGroup>();
+        dm.nameLabel = Make<LocalizeText>(); dm.nameLabel.label = dm.nameLabel.gameObject.AddComponent<Text>();
+        var body = Make<Text>();
+        body.gameObject.SetActive(false);
+        dm.textLabel = body.gameObject.AddComponent<UITextTypeWriter>();
+        dm.textLabel.bodyLabel = body;
+        body.gameObject.SetActive(true);
+        dm.scrollIcon = new GameObject("Icon");
+        dm.voiceSource = dm.gameObject.AddComponent<AudioSource>();
+        dm.scrollButtonKeyName = "Scroll";
+        dm.data = new List<DokimemoTalkData>
+        {
+            new DokimemoTalkData { name = "SYSTEM/Start", text = "SYSTEM/Yes", showMakinaImage = true, voice = AudioClip.Create("v", 44100, 1, 44100, false) },
+            new DokimemoTalkData { name = "SYSTEM/Start", text = "SYSTEM/No" },
+        };
+        int done = 0;
+        dm.onComplate.AddListener(() => done++);
+        EngineLoop.Step();
+
+        dm.ShowView();
+        dm.ShowText();
+        EngineLoop.Step(70);                    // the portrait fades in first
+        Assert.Equal(1f, dm.charaImage.alpha);
+        Assert.Equal("Start", dm.nameLabel.label.text);
+        Assert.NotEqual("Yes", body.text);
+        VirtualInput.Press("Scroll");           // ignored while typing
+        EngineLoop.Step(30);
+        Assert.Equal("Yes", body.text);
+        Assert.True(dm.scrollIcon.activeSelf);
+        Assert.True(dm.voiceSource.isPlaying);
+
+        VirtualInput.Press("Scroll");
+        EngineLoop.Step(30);
+        Assert.Equal("No", body.text);
+        Assert.False(dm.voiceSource.isPlaying);
+        EngineLoop.Step(150);
+        Assert.Equal(0f, dm.fadeCanvas.alpha);
+        Assert.Equal(0, done);
+        VirtualInput.Press("Scroll");
+        EngineLoop.Step();
+        Assert.Equal(1, done);
+        Assert.Equal(DokimemoManager.STATE.COMPLATE, dm.currentState);
+    }
 }

@@ -222,7 +222,7 @@ namespace UnityEngine
                         continue;
                     }
                     bool stub = t.Assembly == engine;
-                    if (stub || f.IsPublic || f.IsDefined(typeof(SerializeField), true) || f.IsDefined(typeof(SerializeReference), true))
+                    if (stub || ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && SerializableType(f.FieldType)) || f.IsDefined(typeof(SerializeReference), true))
                     {
                         list.Add(f);
                     }
@@ -231,6 +231,22 @@ namespace UnityEngine
             fields = list.ToArray();
             s_Fields[type] = fields;
             return fields;
+        }
+
+        // As Unity: a field of another class type (a Subject, a Tween, a Rewired player...) is not serialized, so a
+        // copy keeps what its own constructor gave it.
+        static bool SerializableType(Type ft)
+        {
+            if (ft.IsArray)
+            {
+                ft = ft.GetElementType();
+            }
+            else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                ft = ft.GetGenericArguments()[0];
+            }
+            return ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft)
+                || typeof(Events.UnityEventBase).IsAssignableFrom(ft) || ft.IsDefined(typeof(SerializableAttribute), false);
         }
 
         // As Unity's serializer does for a new component or asset: serialized fields left null get an empty

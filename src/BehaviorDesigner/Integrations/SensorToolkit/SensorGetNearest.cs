@@ -38,6 +38,8 @@ namespace BehaviorDesigner.Integrations.SensorToolkit
 
         public override TaskStatus OnUpdate()
         {
+            if (!UpdateCache(GetDefaultGameObject(target.Value))) return TaskStatus.Failure;
+
             // A null or empty tag or name turns that filter off. With both set, the nearest object
             // must match both.
             if (!string.IsNullOrEmpty(tag.Value))
