@@ -5,7 +5,8 @@ using UnityEngine;
 public partial class EnemyTrapSetEvent
 {
     /// <summary>
-    /// Stops the enemy on the trap area while the set clip plays; the trap is made when it ends.
+    /// Stops the enemy on the trap area while the trap's create clip plays with the set-trap voice;
+    /// the trap is made when the clip ends.
     /// No trap is set once trapSetMax traps are waiting.
     /// </summary>
     public void SetTrapEvent(TrapAreaObject tao)
@@ -22,7 +23,8 @@ public partial class EnemyTrapSetEvent
         tmpTrapArea = tao;
         eventManager.OnEventStart();
         ai.DisableBehavior();
-        tmpState = anim.Play(settingdata.data.idle, 0.2f);
+        SingletonMonoBehaviour<EnemyVoiceManager>.Instance.PlaySetTrap();
+        tmpState = anim.Play(tao.data.trapData.trapCreateAnim, 0.2f);
         tmpState.Events.OnEnd = AnimationComplate;
     }
 

@@ -94,4 +94,42 @@ public class Job30_Dungeon : EngineTest
         Assert.Equal(1, map.GetTotalRoomCount());
         Assert.True(map.IsWithNear(hall.gameObject.AddComponent<DungenCharacter>(), 1));
     }
+
+    [Fact]
+    public void TheMapKeyTogglesTheFullMapInPlayAndALostKeyItemRespawns()
+    {
+        var gm = Make<GameManager>(); gm.enabled = false;
+        var mm = Inactive<MiniMapManager>("map");
+        mm.keyCode = "Map"; mm.mapChangeSE = "MapSE";
+        mm.defaultMap = new GameObject("mini"); mm.fullsizeMap = new GameObject("full");
+        mm.minimapCam = Make<Camera>(); mm.minimapIconCam = Make<Camera>();
+        mm.gameObject.SetActive(true);
+        EngineLoop.Step();
+        Assert.False(mm.fullsizeMap.activeSelf);
+        Assert.Equal(15f, mm.minimapIconCam.orthographicSize);
+        Rewired.VirtualInput.Press("Map");
+        EngineLoop.Step();
+        Assert.True(mm.defaultMap.activeSelf);          // not in PLAY: ignored
+        gm.state = GameManager.GAME_STATE.PLAY;
+        Rewired.VirtualInput.Press("Map");
+        EngineLoop.Step();
+        Assert.True(mm.fullsizeMap.activeSelf && !mm.defaultMap.activeSelf);
+        Assert.Equal(80f, mm.minimapCam.orthographicSize);
+        Assert.Equal(new[] { "MapSE" }, DarkTonic.MasterAudio.MasterAudio.PlayedSounds);
+
+        var key = ScriptableObject.CreateInstance<EasySelectInventoryData>(); key.itemID = 5;
+        key.selectorData = ScriptableObject.CreateInstance<SelectorObjectData>();
+        key.prefab = PrefabAsset.Create("Key");
+        gm.inventoryGUI = Make<EasySelectInventoryGUI>(); gm.inventoryGUI.enabled = false;
+        gm.inventoryGUI.inventory = Make<EasySelectInventoryCore>();
+        var lost = new GameObject("OldKey"); lost.AddComponent<Rigidbody>();
+        lost.AddComponent<SelectorInventoryItemObject>().itemData = key;
+        var r = Make<RespawnKeyItem>();
+        r.targetName = "OldKey"; r.targetData = key; r.itemSetPoint = new GameObject("desk");
+        r.itemSetPoint.transform.position = new Vector3(1, 2, 3);
+        r.Respawn();
+        EngineLoop.Step();
+        Assert.True(lost == null);
+        Assert.Equal(new Vector3(1, 2, 3), r.itemSetPoint.transform.GetChild(0).position);
+    }
 }
