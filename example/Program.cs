@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -27,6 +28,10 @@ static partial class Program
         Application.systemLanguage = CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "ja" ? SystemLanguage.Japanese : SystemLanguage.English;
         SceneManager.buildScenes.AddRange(new[] { TitleSceneName, "GameHouseScene", GameSceneName });
         SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == TitleSceneName) BuildTitle(); else BuildGame(); };
+        foreach (var method in typeof(GameManager).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+        {
+            if (method.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute), false)) method.Invoke(null, null); // as the engine does before the first scene
+        }
         BuildTitle();
         EngineLoop.Step();
         Show();
