@@ -7,7 +7,7 @@ public class ActionRestart : AIAction
 {
     public AIActionManager manager;
 
-    public override bool Exec(AIActionManager manager)
+    public override bool Exec(AIActionManager runner)
     {
         // Stops before resetting the ID so the running step does not advance past zero.
         manager.Stop();

@@ -13,8 +13,8 @@ public class ClockObject : MonoBehaviour {
 	public void SetTime (int hour, int min) {
 		nowHour = hour;
 		nowMin = min;
-		this.bigHand.transform.DOLocalRotate(this.GetTimeRotHour(), 1, RotateMode.FastBeyond360);
-		this.littleHand.transform.DOLocalRotate(this.GetTimeRotMin(), 1, RotateMode.FastBeyond360);
+		this.bigHand.transform.DOLocalRotate(this.GetTimeRotMin(), 1, RotateMode.FastBeyond360);
+		this.littleHand.transform.DOLocalRotate(this.GetTimeRotHour(), 1, RotateMode.FastBeyond360);
 	}
 
 	public Vector3 GetTimeRotHour () {

@@ -65,8 +65,8 @@ public class DetectionNPCObject : MonoBehaviour
     //　アクティブじゃなくする
     public void RemoveEvent()
     {
-        // Clears isExec and turns off the collider. isEnabled is left as it is.
-        isExec = false;
+        // Marks the event as run and turns off the collider. isEnabled is left as it is.
+        isExec = true;
 
         if (detectionObjectCollider != null)
         {

@@ -123,8 +123,7 @@ public class DungenCreateCheck : MonoBehaviour
     }
 
     /// <summary>
-    /// Snaps every recast graph to the new scene bounds, skipped for analysis runs; it does not
-    /// call Scan itself.
+    /// Snaps every recast graph to the new scene bounds and scans them, skipped for analysis runs.
     /// </summary>
     void Scan(DungeonGenerator generator)
     {
@@ -137,6 +136,7 @@ public class DungenCreateCheck : MonoBehaviour
                     rec.SnapForceBoundsToScene();
                 }
             }
+            Scan();
         }
 
         ScanComplate();

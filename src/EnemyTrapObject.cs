@@ -17,6 +17,7 @@ public class EnemyTrapObject : MonoBehaviour
 
     void Start()
     {
+        CreateTrigger();
         // The isExec filter makes the trap fire at most once; Unlock sets the same flag, so an
         // unlocked trap never fires.
         this.OnTriggerEnterAsObservable().Where(x => !isExec).Where(x => x.gameObject.tag == "Player").Subscribe(x =>

@@ -17,6 +17,7 @@ public class KeyItemSelectorManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        GetItems();
     }
 
     void GetItems() {

@@ -31,9 +31,7 @@ public class PhotoSubjectBase : MonoBehaviour
                 onPlayerCamRange = true;
             }).AddTo(this.gameObject);
 
-            // Exit resets the state only while posing; if the player leaves without posing,
-            // onPlayerCamRange stays true.
-            photoSensor.OnTriggerExitAsObservable().Where(x => onPoseAnim).Subscribe(x => {
+            photoSensor.OnTriggerExitAsObservable().Where(x => isEnalbed).Subscribe(x => {
                 anim.PlayAnim(defaultClip);
                 onPlayerCamRange = false;
                 onPoseAnim = false;

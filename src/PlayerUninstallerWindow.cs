@@ -74,7 +74,7 @@ public class PlayerUninstallerWindow : MonoBehaviour {
 		window.interactable = true;
 		window.alpha = 1;
 
-		UpdateRecoverGUI (life);
+		UpdateGUI (life);
 
 		// Kept fully visible for 2 seconds, faded over 0.5 s, then hidden; the DOKill above
 		// restarts this on repeated damage.

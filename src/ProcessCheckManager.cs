@@ -55,8 +55,8 @@ public class ProcessCheckManager : SingletonMonoBehaviour<ProcessCheckManager>
     {
         bool isPlayed = true;
             
-        // Only the key's presence counts, so EventReset, which writes 0, still reads as played.
-        if (ES3.KeyExists(saveKey) == false) 
+        // Played once the key holds 1; EventReset writes 0.
+        if (ES3.KeyExists(saveKey) == false || ES3.Load<int>(saveKey) == 0) 
         {
             isPlayed = false;
         }

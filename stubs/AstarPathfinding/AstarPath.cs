@@ -25,8 +25,12 @@ public class AstarPath : MonoBehaviour
         }
     }
 
+    // Stand-in: counts the scans, the one trace a scan leaves here.
+    public int scanCount;
+
     public void Scan()
     {
+        scanCount++;
     }
 
     public IEnumerable<Progress> ScanAsync(NavGraph graph)

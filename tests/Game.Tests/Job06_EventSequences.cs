@@ -87,4 +87,26 @@ public class Job06_EventSequences : EngineTest
         Assert.False(show.setTarget.activeSelf);
         Assert.Equal(AIActionManager.STATE.STOP, manager.actionState);
     }
+
+    [Fact]
+    public void RestartStepRestartsTheGivenManager()
+    {
+        var other = Make<AIActionManager>("Other");
+        var oset = other.actionDataSet = Make<AIActionDataSet>("OSet", other.gameObject);
+        var show = Step<ActionSetActive>(oset);
+        show.setTarget = Hidden("Door");
+        Step<ActionExternalEvent>(oset);
+        var self = Make<AIActionManager>("Self");
+        self.actionDataSet = Make<AIActionDataSet>("Set", self.gameObject);
+        Step<ActionWaitFrame>(self.actionDataSet).waitFrame = 1;
+        Step<ActionRestart>(self.actionDataSet).manager = other;
+        EngineLoop.Step();
+        other.Play();
+        EngineLoop.Step(2);
+        show.setTarget.SetActive(false);
+        self.Play();
+        EngineLoop.Step(6);
+        Assert.True(show.setTarget.activeSelf);
+        Assert.Equal(AIActionManager.STATE.STOP, self.actionState);
+    }
 }

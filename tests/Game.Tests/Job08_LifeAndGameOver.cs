@@ -100,4 +100,18 @@ public class Job08_LifeAndGameOver : EngineTest
         life.Damage(20);
         Assert.Equal(100f, life.lifeNow);
     }
+
+    [Fact]
+    public void DamageNamesTheFileBeingUninstalled()
+    {
+        var life = Make<PlayerLife>();
+        var win = Make<PlayerUninstallerWindow>();
+        win.window = Make<CanvasGroup>();
+        win.progressLabel = Make<Text>();
+        win.gaze = Make<Image>();
+        win.deleteData.Add(new PlayerUninstallerData { progressValueMin = 20, progressValueMax = 40, deleteFileName = "save.dat" });
+        EngineLoop.Step();
+        life.Damage(30);
+        Assert.Equal(win.deletePath + "save.dat  30%", win.progressLabel.text);
+    }
 }

@@ -85,9 +85,8 @@ public class Job18_Schedule : EngineTest
         clock.bigHand = new GameObject("big"); clock.littleHand = new GameObject("little");
         clock.SetTime(3, 45);
         EngineLoop.Step(70);
-        var angles = new[] { System.MathF.Round(clock.bigHand.transform.localEulerAngles.z), System.MathF.Round(clock.littleHand.transform.localEulerAngles.z) };
-        Assert.Contains(112f, angles);
-        Assert.Contains(270f, angles);
+        Assert.Equal(270f, System.MathF.Round(clock.bigHand.transform.localEulerAngles.z));      // minute hand
+        Assert.Equal(112f, System.MathF.Round(clock.littleHand.transform.localEulerAngles.z));   // hour hand
 
         var timer = Make<GameTimer>();
         timer.StartTimer();

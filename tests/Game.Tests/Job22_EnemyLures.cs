@@ -72,4 +72,13 @@ public class Job22_EnemyLures : EngineTest
         Assert.Equal(EnemyEventManager.EVENT_STATE.NONE, events.state);
         Assert.True(item == null);
     }
+
+    [Fact]
+    public void NpcWhoseReactionWasPlayedIsNotPlayedAgain()
+    {
+        var npc = Make<DetectionNPCObject>("Npc");
+        Assert.True(npc.IsExec());
+        npc.RemoveEvent(); // what EnemyNPCLookEvent calls once the reaction started
+        Assert.False(npc.IsExec());
+    }
 }

@@ -99,4 +99,17 @@ public class Job24_Traps : EngineTest
         EngineLoop.Step(40);
         Assert.Equal(EasySelect.EasySelectLangManagerBase.MODE.NOMAL, lang.mode);
     }
+
+    [Fact]
+    public void TrapWithoutItsOwnColliderStillSpringsOnThePlayer()
+    {
+        var psm = EnemyRig.Player();
+        psm.player.AddComponent<BoxCollider>();
+        var trap = Make<EnemyTrapObject>("Alarm");
+        int fired = 0;
+        trap.execEvent.AddListener(() => fired++);
+        EngineLoop.Step(3);
+        Assert.True(trap.GetComponent<Collider>().isTrigger);
+        Assert.Equal(1, fired);
+    }
 }

@@ -23,8 +23,8 @@ public class Job30_Dungeon : EngineTest
             var go = new GameObject("item" + d.itemID);
             go.transform.SetParent(spot.transform);
             go.AddComponent<Rigidbody>();
-            spot.items.Add(go.AddComponent<GlobalProp>()); spot.items.Last().PropGroupID = d.itemID;
-            spot.inventoryItems.Add(go.AddComponent<SelectorInventoryItemObject>()); spot.inventoryItems.Last().itemData = d;
+            go.AddComponent<GlobalProp>().PropGroupID = d.itemID;   // found by the spot itself
+            go.AddComponent<SelectorInventoryItemObject>().itemData = d;
         }
         return spot;
     }
@@ -76,6 +76,7 @@ public class Job30_Dungeon : EngineTest
         EngineLoop.Step(2);
         Assert.Equal(DungenCreateCheck.DUNGE_STATE.CREATE, c.dungenState);
         Assert.Equal(4242, c.runtimeDungeon.Generator.ChosenSeed);
+        Assert.Equal(1, c.pathFinder.scanCount);        // the navmesh is rebuilt for the new rooms
         Assert.True(psm.player.activeSelf && c.arculling.enabled);
         Assert.Equal(1, done);
         var kept = spots.Select(s => s.GetComponentsInChildren<GlobalProp>().Single().PropGroupID).ToList();

@@ -99,5 +99,10 @@ public class Job33_NpcTalk : EngineTest
         EngineLoop.Step(2);
         Assert.Equal(idle, s.anim.anim.States.Current.Clip);
         Assert.False(s.onPoseAnim);
+        player.transform.position = new Vector3(0, 0, 10);   // leaves without posing
+        EngineLoop.Step(2);
+        inv.selectSlot = 0;
+        EngineLoop.Step(2);
+        Assert.False(s.onPoseAnim);
     }
 }

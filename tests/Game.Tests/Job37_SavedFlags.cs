@@ -42,6 +42,8 @@ public class Job37_SavedFlags : EngineTest
             check.UpdateEventState();
             Assert.True(check.IsPlayEvent());
             Assert.False(check.IsStreamToolStartUp());
+            check.EventReset();                              // the reset lets the event play again
+            Assert.True(check.IsStreamToolStartUp());
         }
         finally
         {
