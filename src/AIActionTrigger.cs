@@ -15,9 +15,9 @@ public class AIActionTrigger : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Take(1) fires on the first entering collider, even one without a manager, and then stops
-        // listening.
+        // Take(1) fires on the first entering collider with a manager, and then stops listening.
         this.OnTriggerEnterAsObservable()
+            .Where(x => x.gameObject.GetComponent<AIActionManager>() != null)
             .Take(1)
             .Subscribe(x => {
                 AIActionManager am = x.gameObject.GetComponent<AIActionManager>();

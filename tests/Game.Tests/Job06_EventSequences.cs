@@ -38,6 +38,11 @@ public class Job06_EventSequences : EngineTest
         npc.gameObject.AddComponent<Rigidbody>().isKinematic = true;
         EngineLoop.Step();
         Assert.Equal(AIActionManager.STATE.STOP, npc.actionState);
+        var passer = new GameObject("Player"); // a collider without a manager passes through first
+        passer.AddComponent<BoxCollider>();
+        passer.AddComponent<Rigidbody>().isKinematic = true;
+        EngineLoop.Step();
+        passer.transform.position = new Vector3(0, 0, -5);
 
         npc.transform.position = Vector3.zero;
         EngineLoop.Step(2);
