@@ -105,8 +105,7 @@ public class InventoryView : MonoBehaviour
             // per unit.
             portrait.sprite = Sprite.Create(d.icon, new Rect(0, 0, d.icon.width, d.icon.height), Vector2.zero, 16);
             portrait.gameObject.SetActive(true);
-            // The use button is hidden in both branches.
-            useButton.gameObject.SetActive(false);
+            useButton.gameObject.SetActive(d.isUseItem);
             nameLabelBG.enabled = true;
             currentData = d;
         }
