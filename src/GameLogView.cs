@@ -102,9 +102,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         {
             for(int i=0;i< logMax; i++)
             {
-                // Destroy is deferred, so GetChild(0) returns the same child each pass; every pass
-                // queues that one child again.
-                Destroy(logRoot.GetChild(0).gameObject);
+                Destroy(logRoot.GetChild(i).gameObject);
             }
         }
 

@@ -74,6 +74,22 @@ public class Job11_Inventory : EngineTest
     }
 
     [Fact]
+    public void LogPastItsMaxDropsItsOldestLines()
+    {
+        var log = Make<GameLogView>();
+        log.logRoot = Make<Image>("Log").transform;
+        log.logDataPrefab = PrefabAsset.Create("Line").AddComponent<GameLogData>();
+        log.logDataPrefab.logText = log.logDataPrefab.gameObject.AddComponent<Text>();
+        for (int i = 0; i < 5; i++)
+        {
+            log.AddLog("line" + i);
+            EngineLoop.Step();
+        }
+        Assert.Equal(2, log.logRoot.childCount);
+        Assert.Equal("line3", log.logRoot.GetChild(0).GetComponent<GameLogData>().logText.text);
+    }
+
+    [Fact]
     public void FullStacksAndSlotsRefusePickupsAndInfiniteItemsLeaveOnlyByDrop()
     {
         var inv = new GameObject("Inv").AddComponent<EasySelectInventoryCore>();
