@@ -40,8 +40,8 @@ public class ActionDoLookAt : AIAction
         // The look position is sampled once here; later movement of lookTarget is not followed.
         var lookPos = lookTarget.transform.position;
         sq = DOTween.Sequence();
-        // The mode and ease fields are not passed to this tween.
-        sq.Append(work.DOLookAt(lookPos, moveTime));
+        // A look-at tween takes no RotateMode, so mode is not passed.
+        sq.Append(work.DOLookAt(lookPos, moveTime).SetEase(ease));
         sq.OnComplete(TweenComplate);
 
         while (!isComplate) yield return null;

@@ -50,6 +50,7 @@ public class BurakuraManager : SingletonMonoBehaviour<BurakuraManager>
         {
             return;
         }
+        state = BURAKURA_STATE.CREATE;
         deleteValue = 0;
         // Setting TRAP makes GameManager disable player control until the last window closes.
         SingletonMonoBehaviour<GameManager>.Instance.state = GameManager.GAME_STATE.TRAP;

@@ -38,7 +38,7 @@ public class EnemyEncounterChecker : EnemyEventBase
                 notEncounterTime += Time.deltaTime;
                 notEncounterTimeTotal += Time.deltaTime;
 
-                // Being near the player on the map resets both timers, so no move is chosen while
+                // Being near the player on the map resets the counter, so no move is chosen while
                 // the player is close.
                 if(SingletonMonoBehaviour<PlayerStateManager>.Instance.mapChecker.IsWithNear(dchara))
                 {
@@ -74,7 +74,6 @@ public class EnemyEncounterChecker : EnemyEventBase
     {
         state = ENCOUNTER_STATE.COUNT;
         notEncounterTime = 0.0f;
-        notEncounterTimeTotal = 0.0f;
     }
 
     /// <summary>

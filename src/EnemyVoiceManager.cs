@@ -39,12 +39,12 @@ public class EnemyVoiceManager : SingletonMonoBehaviour<EnemyVoiceManager>
     void Start()
     {
         telopText.text = string.Empty;
-        // Clears the subtitle once the clip ends; isPlayVoice is never reset here, so this check
-        // runs every frame after the first voice.
+        // Clears the subtitle once the clip ends.
         this.UpdateAsObservable().Where(x=>isPlayVoice).Subscribe(x=>
         {
             if(!shape.audio.isPlaying)
             {
+                isPlayVoice = false;
                 telopText.text = string.Empty;
             }
         }).AddTo(this.gameObject);
@@ -179,14 +179,11 @@ public class EnemyVoiceManager : SingletonMonoBehaviour<EnemyVoiceManager>
     }
 
     /// <summary>
-    /// Draws a random clip from the set and compares it with the one playing, so when the set holds
-    /// more than one clip the result can be false even while a line from that set plays.
+    /// True while any clip of the set plays.
     /// </summary>
     public bool IsPlayOBSVoice(int val)
     {
-        var tmpVoiceData = obsEventData[val].voiceData.RandomAt();
-
-        if(shape.audio.isPlaying && shape.audio.clip == tmpVoiceData.clip)
+        if(EnemyVoiceDataPlayCheck(obsEventData[val]))
         {
             return true;
         }

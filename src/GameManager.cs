@@ -263,9 +263,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         if (hasChase)
         {
-            // Restarted on every call while a chase is active, unlike HorrorBGM, which is checked
-            // first.
-            MasterAudio.StartPlaylist("Chase");
+            if (currentPlayList != "Chase") {
+                MasterAudio.StartPlaylist("Chase");
+            }
         }
         else if (state != GAME_STATE.DEAD)
         {

@@ -51,9 +51,7 @@ public class MakinaBossAI : MonoBehaviour
             tmpvec = SingletonMonoBehaviour<PlayerStateManager>.Instance.player.transform.position - this.transform.position;
             tmpvec.y = 0;
             tmprot = Quaternion.LookRotation(tmpvec);
-            // rotSpeed is a Slerp fraction, not a speed: 5 clamps to 1, so the boss snaps to face
-            // the player each frame and frame rate does not change it.
-            this.transform.rotation = Quaternion.Slerp(this.transform.rotation, tmprot, rotSpeed);
+            this.transform.rotation = Quaternion.Slerp(this.transform.rotation, tmprot, rotSpeed * Time.deltaTime);
         }).AddTo(this.gameObject);
     }
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using DarkTonic.MasterAudio;
 
 public class UseItemSpeedUp : UseItemBase
 {
@@ -6,7 +7,7 @@ public class UseItemSpeedUp : UseItemBase
 
 	public override void Use()
 	{
-		// Unlike the other items, no sound plays here.
+		MasterAudio.PlaySound(seName);
 		ItemEffectManager.Instance.StartSpeedUpMode();
 	}
 }

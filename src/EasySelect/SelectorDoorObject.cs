@@ -147,9 +147,6 @@ namespace EasySelect
             });
         }
 
-        /// <summary>
-        /// SCALE is not reset here, only the state, collider and tag.
-        /// </summary>
         public void SetCloseState()
         {
             if (doorType == DOORTYPE.ROTATE)
@@ -159,6 +156,10 @@ namespace EasySelect
             else if (doorType == DOORTYPE.MOVE)
             {
                 target.transform.localPosition = close;
+            }
+            else if (doorType == DOORTYPE.SCALE)
+            {
+                target.transform.localScale = close;
             }
 
             isOpen = false;

@@ -122,9 +122,6 @@ namespace EasySelect
             }
         }
 
-        /// <summary>
-        /// Leaves the collider trigger state as it was.
-        /// </summary>
         public void SetCloseState()
         {
             if (doorType == DRAWER_TYPE.ROTATE)
@@ -137,6 +134,7 @@ namespace EasySelect
             }
 
             isOpen = false;
+            col.isTrigger = false;
         }
 
         /// <summary>

@@ -88,6 +88,8 @@ public class Job05_GameState : EngineTest
         gm.AddEnemy(enemy);
         gm.BGMReset();
         Assert.Equal("Chase", MasterAudio.OnlyPlaylistController.PlaylistName);
+        gm.BGMChange();                     // a second enemy's chase does not restart the music
+        Assert.Single(MasterAudio.PlayedPlaylists, "Chase");
         enemy.ai.SetVariableValue("IsChase", false);
         gm.BGMChange();
         Assert.Equal("HorrorBGM", MasterAudio.OnlyPlaylistController.PlaylistName);

@@ -114,4 +114,25 @@ public class Job06_EventSequences : EngineTest
         Assert.True(show.setTarget.activeSelf);
         Assert.Equal(AIActionManager.STATE.STOP, self.actionState);
     }
+
+    [Fact]
+    public void LookAtStepTurnsWithItsEaseAndWaitsForTheTurn()
+    {
+        var m = Make<AIActionManager>("Npc");
+        m.target = m.gameObject;
+        m.actionDataSet = Make<AIActionDataSet>("Set", m.gameObject);
+        var look = Step<ActionDoLookAt>(m.actionDataSet);
+        look.lookTarget = new GameObject("Poster").transform;
+        look.lookTarget.position = new Vector3(5, 0, 0);
+        look.moveTime = 1;
+        look.ease = DG.Tweening.Ease.InBack; // winds back a little before turning
+        EngineLoop.Step();
+        m.Play();
+        EngineLoop.Step(6);
+        Assert.InRange(m.transform.eulerAngles.y, 300f, 359.9f);
+        Assert.Equal(AIActionManager.STATE.PLAY, m.actionState);
+        EngineLoop.Step(60);
+        Assert.Equal(90f, m.transform.eulerAngles.y, 1f);
+        Assert.Equal(AIActionManager.STATE.STOP, m.actionState);
+    }
 }

@@ -66,6 +66,25 @@ public class Job10_Interact : EngineTest
     }
 
     [Fact]
+    public void ResetToClosedLeavesDoorsAndDrawersShutAndSolid()
+    {
+        Make<AstarPath>();
+        var dr = Target<SelectorDrawerObject>("Drawer");
+        var door = Target<SelectorDoorObject>("Door");
+        dr.col = dr.GetComponent<Collider>(); door.col = door.GetComponent<Collider>();
+        dr.target = dr.gameObject; door.target = door.layerTarget = door.gameObject;
+        door.doorType = SelectorDoorObject.DOORTYPE.SCALE;
+        door.open = new Vector3(2, 2, 2); door.close = Vector3.one;
+        dr.gameObject.SetActive(true); door.gameObject.SetActive(true);
+        dr.DrawerExec(); door.DoorExec();
+        EngineLoop.Step(60);
+        Assert.True(dr.col.isTrigger && door.col.isTrigger && door.transform.localScale.x == 2);
+        dr.SetCloseState(); door.SetCloseState();
+        Assert.False(dr.col.isTrigger || door.col.isTrigger);
+        Assert.Equal(Vector3.one, door.transform.localScale);
+    }
+
+    [Fact]
     public void HoldingALongTapLocksControlsFillsTheGaugeAndCompletesOnce()
     {
         var psm = Make<PlayerStateManager>(); psm.enabled = false;

@@ -43,7 +43,7 @@ public class Job12_UseItems : EngineTest
 
         var inv = Make<EasySelectInventoryCore>();
         inv.dataBase = inv.gameObject.AddComponent<EasySelectInventoryDataBase>();
-        inv.dataBase.dataList = new List<EasySelectInventoryData> { Item<UseItemStaminaInfinity>(1, "drink"), Item<UseItemSpeedUp>(2, null) };
+        inv.dataBase.dataList = new List<EasySelectInventoryData> { Item<UseItemStaminaInfinity>(1, "drink"), Item<UseItemSpeedUp>(2, "dash") };
         var input = inv.gameObject.AddComponent<EasySelectInventoryInpuRewired>();
         input.inventory = inv;
         var pm = inv.prefabManager = inv.gameObject.AddComponent<EasySelectInventoryPrefabManager>();
@@ -65,6 +65,7 @@ public class Job12_UseItems : EngineTest
         VirtualInput.Press("UseItem");
         EngineLoop.Step(70);
         Assert.Equal(7.5f, fpc.forwardSpeed);
+        Assert.Contains("dash", MasterAudio.PlayedSounds);
         Assert.False(fpc.staminaInfinite);
         Assert.Equal(0f, fx.staminaInfinityGaze.iconView.alpha);
 

@@ -63,6 +63,28 @@ public class Job19_EnemyCore : EngineTest
     }
 
     [Fact]
+    public void ObsVoiceCountsAsPlayingWhicheverLineOfItsSetIsHeard()
+    {
+        Make<EasySelectLangManagerBase>();
+        Make<PlayerStateManager>().enabled = false;
+        var voice = Make<EnemyVoiceManager>();
+        voice.telopText = Make<Text>();
+        voice.shape = Make<BlendShapeUtil>();
+        voice.shape.audio = voice.gameObject.AddComponent<AudioSource>();
+        var obs = Voice("a");
+        obs.voiceData.Add(new EnemyVoiceClipData { clip = new AudioClip { name = "b" }, textKey = "b" });
+        voice.obsEventData = new List<EnemyVoiceData> { obs };
+        EngineLoop.Step();
+        voice.PlayOBSVoice(0);
+        for (int i = 0; i < 20; i++)
+            Assert.True(voice.IsPlayOBSVoice(0));   // ActionOBSEventVoice waits on this
+        voice.shape.audio.Stop();
+        EngineLoop.Step();
+        Assert.Equal("", voice.telopText.text);
+        Assert.False(voice.isPlayVoice);
+    }
+
+    [Fact]
     public void TreeDataScalesRunSpeedByDifficultyAndKeepsTheChase()
     {
         Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "job19_" + System.Guid.NewGuid());

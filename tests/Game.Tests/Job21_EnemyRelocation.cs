@@ -50,6 +50,19 @@ public class Job21_EnemyRelocation : EngineTest
     }
 
     [Fact]
+    public void TimeOutOfTouchOutlastsAMoveButNotAChase()
+    {
+        var check = Enemy<EnemyWarpEvent>(0, 0, r => { }).encounter;
+        EngineLoop.Step(40);
+        Assert.True(check.CheckNotEncountTime());
+        check.ResetCounter();                   // a warp or hide was made
+        Assert.True(check.CheckNotEncountTime());
+        check.ai.SetVariableValue("IsChase", true);
+        EngineLoop.Step();
+        Assert.False(check.CheckNotEncountTime());
+    }
+
+    [Fact]
     public void EnemyOutOfTouchWarpsThroughTheWarpPointInThePlayersRoom()
     {
         WarpAreaObject warp = null;

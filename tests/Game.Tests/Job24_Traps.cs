@@ -101,6 +101,25 @@ public class Job24_Traps : EngineTest
     }
 
     [Fact]
+    public void PopUpTrapSprungAgainWhileSpawningIsIgnored()
+    {
+        EnemyRig.Player();
+        var pop = Make<BurakuraManager>();
+        pop.createValue = 3;
+        pop.burakuraRoot = new GameObject("Screen").transform;
+        var window = PrefabAsset.Create("Window").AddComponent<BurakuraWindow>();
+        window.burakuraWindow = window.gameObject;
+        window.closeButton = window.gameObject.AddComponent<Button>();
+        pop.burakuraPrefab = window.gameObject;
+        pop.CreateBurakura();
+        EngineLoop.Step(15);
+        pop.CreateBurakura();
+        EngineLoop.Step(60);
+        Assert.Equal(3, pop.burakuraRoot.GetComponentsInChildren<BurakuraWindow>().Length);
+        Assert.Equal(BurakuraManager.BURAKURA_STATE.WAIT, pop.state);
+    }
+
+    [Fact]
     public void TrapWithoutItsOwnColliderStillSpringsOnThePlayer()
     {
         var psm = EnemyRig.Player();

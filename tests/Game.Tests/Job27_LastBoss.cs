@@ -78,6 +78,20 @@ public class Job27_LastBoss : EngineTest
     }
 
     [Fact]
+    public void TheBossTurnsTowardThePlayerAtRotSpeed()
+    {
+        Player(new Vector3(6, 0, 0));
+        var ai = Make<MakinaBossAI>("makina");
+        ai.bt = ai.gameObject.AddComponent<BehaviorTree>(); ai.bt.enabled = false;
+        EngineLoop.Step();
+        ai.LookPlayerStart();
+        EngineLoop.Step();
+        Assert.InRange(ai.transform.eulerAngles.y, 1f, 30f);
+        EngineLoop.Step(120);
+        Assert.InRange(ai.transform.eulerAngles.y, 89f, 91f);
+    }
+
+    [Fact]
     public void VertexPiecesGatherThenFlyAsAHomingMissileIntoThePlayer()
     {
         var psm = Player(new Vector3(8, 0, 0));
