@@ -1,5 +1,5 @@
 // Stand-in for Behavior Designer's SensorToolkit integration: the base classes of the sensor tasks.
-// The sensor is looked up on the GameObject given to UpdateCache; OnStart caches the owner's sensor.
+// The sensor is looked up on the GameObject given to UpdateCache.
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using Sensor = SensorToolkit.Sensor;
@@ -16,23 +16,9 @@ namespace BehaviorDesigner.Integrations.SensorToolkit
             get { return sensor; }
         }
 
-        public override void OnStart()
-        {
-            UpdateCache(gameObject);
-        }
-
         protected bool UpdateCache(GameObject go)
         {
-            if (go == null)
-            {
-                return false;
-            }
-            if (go != cachedGameObject)
-            {
-                cachedGameObject = go;
-                sensor = go.GetComponent<T>();
-            }
-            return sensor != null;
+            return SensorCache.Update(go, ref cachedGameObject, ref sensor);
         }
     }
 
@@ -41,12 +27,16 @@ namespace BehaviorDesigner.Integrations.SensorToolkit
         protected T sensor;
         private GameObject cachedGameObject;
 
-        public override void OnStart()
-        {
-            UpdateCache(gameObject);
-        }
-
         protected bool UpdateCache(GameObject go)
+        {
+            return SensorCache.Update(go, ref cachedGameObject, ref sensor);
+        }
+    }
+
+    static class SensorCache
+    {
+        // Looks the sensor up again only when the GameObject changes; false when there is none.
+        public static bool Update<T>(GameObject go, ref GameObject cachedGameObject, ref T sensor) where T : Sensor
         {
             if (go == null)
             {
