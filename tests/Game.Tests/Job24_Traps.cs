@@ -35,13 +35,7 @@ public class Job24_Traps : EngineTest
         point.AddComponent<TrapAreaObject>().data = data;
         point.SetActive(true);
 
-        var pop = Make<BurakuraManager>();
-        pop.createValue = 3;
-        pop.burakuraRoot = new GameObject("Screen").transform;
-        var window = PrefabAsset.Create("Window").AddComponent<BurakuraWindow>();
-        window.burakuraWindow = window.gameObject;
-        window.closeButton = window.gameObject.AddComponent<Button>();
-        pop.burakuraPrefab = window.gameObject;
+        var pop = PopUps();
         EngineLoop.Step();
 
         new CreateTrapAction { npc = new SharedGameObject { Value = enemy }, movePoint = new SharedGameObject { Value = point } }.OnUpdate();
@@ -100,10 +94,8 @@ public class Job24_Traps : EngineTest
         Assert.Equal(EasySelect.EasySelectLangManagerBase.MODE.NOMAL, lang.mode);
     }
 
-    [Fact]
-    public void PopUpTrapSprungAgainWhileSpawningIsIgnored()
+    static BurakuraManager PopUps()
     {
-        EnemyRig.Player();
         var pop = Make<BurakuraManager>();
         pop.createValue = 3;
         pop.burakuraRoot = new GameObject("Screen").transform;
@@ -111,6 +103,14 @@ public class Job24_Traps : EngineTest
         window.burakuraWindow = window.gameObject;
         window.closeButton = window.gameObject.AddComponent<Button>();
         pop.burakuraPrefab = window.gameObject;
+        return pop;
+    }
+
+    [Fact]
+    public void PopUpTrapSprungAgainWhileSpawningIsIgnored()
+    {
+        EnemyRig.Player();
+        var pop = PopUps();
         pop.CreateBurakura();
         EngineLoop.Step(15);
         pop.CreateBurakura();
