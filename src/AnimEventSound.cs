@@ -25,8 +25,8 @@ public class AnimEventSound : MonoBehaviour
     {
         if (lockerCheck.isEnabled)
         {
-            // Plays through the assigned AudioSource, not Master Audio, so vol is not applied
-            // here.
+            // Plays through the assigned AudioSource, not Master Audio.
+            lockerCheck.sorce.volume = lockerCheck.vol;
             lockerCheck.sorce.clip = lockerCheck.clip;
             lockerCheck.sorce.Play();
         }

@@ -57,7 +57,7 @@ public class Job35_Audio : EngineTest
         var click = Make<MAButtonSound>(); click.button = click.gameObject.AddComponent<Button>(); click.soundName = "Click";
         var step = Make<FootStepEvent>(); step.footStepSE = "Step";
         var anim = Make<AnimEventSound>(); anim.danger.seName = "Danger"; anim.footSetp.isEnabled = false;
-        anim.lockerCheck.sorce = anim.gameObject.AddComponent<AudioSource>(); anim.lockerCheck.clip = new AudioClip();
+        anim.lockerCheck.sorce = anim.gameObject.AddComponent<AudioSource>(); anim.lockerCheck.clip = new AudioClip(); anim.lockerCheck.vol = 0.4f;
         var bgm = Make<MAPlayList>(); bgm.playListName = "School"; bgm.playListStreamName = "Stream"; bgm.useStreamSetting = true;
         EngineLoop.Step();
 
@@ -67,6 +67,7 @@ public class Job35_Audio : EngineTest
         bgm.Exec();
         Assert.Equal(new[] { "Click", "Step", "Danger" }, MasterAudio.PlayedSounds);
         Assert.True(anim.lockerCheck.sorce.isPlaying);
+        Assert.Equal(0.4f, anim.lockerCheck.sorce.volume);
         Assert.Equal(new[] { "School" }, MasterAudio.PlayedPlaylists);
     }
 
