@@ -163,8 +163,7 @@ public class AIActionManager : MonoBehaviour
             }
             else
             {
-                // This throws if target is not set.
-                Debug.Log("アクションが存在しない:" + target.gameObject);
+                Debug.Log("アクションが存在しない:" + gameObject);
                 
             }
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using UniRx;
 
 public class ClockObject : MonoBehaviour {
 	public GameObject bigHand;
@@ -8,6 +9,7 @@ public class ClockObject : MonoBehaviour {
 	public int nowMin;
 	// Use this for initialization
 	void Start () {
+		MessageBroker.Default.Receive<TimeDate>().Subscribe(x => SetTime(x.hour, x.min)).AddTo(this.gameObject);
 	}
 
 	public void SetTime (int hour, int min) {

@@ -87,6 +87,7 @@ public class EnemyWarpEvent : EnemyEventBase
             .Subscribe(x =>
             {
                 WarpEnd();
+                x.ResetState();
                 skip = true;
                 this.state = WARP_STATE.NONE;
             })

@@ -26,6 +26,7 @@ public class HighLightTrigger : MonoBehaviour {
 
         //センサー設定
         sensor = go.AddComponent<TriggerSensor>();
+        sensor.DetectsOnLayers = DetectsOnLayers;
 
         // Detection gives a RANGE highlight, and losing detection gives a RANGE reset.
         sensor.OnDetected.AddListener(ShowHighlight);

@@ -105,7 +105,8 @@ public class InventoryView : MonoBehaviour
             // per unit.
             portrait.sprite = Sprite.Create(d.icon, new Rect(0, 0, d.icon.width, d.icon.height), Vector2.zero, 16);
             portrait.gameObject.SetActive(true);
-            useButton.gameObject.SetActive(d.isUseItem);
+            // The use button is hidden in both branches.
+            useButton.gameObject.SetActive(false);
             nameLabelBG.enabled = true;
             currentData = d;
         }

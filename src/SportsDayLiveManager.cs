@@ -171,9 +171,8 @@ public class SportsDayLiveManager : SingletonMonoBehaviour<SportsDayLiveManager>
 
 	public EnemyVoiceData GetRandomVoice (List<EnemyVoiceData> d) {
 		if (lastPlayVoice != null) {
-			// Skips the last voice set played; a list holding only that set ends up empty before
-			// RandomAt is called.
-			return d.Where(x => x != lastPlayVoice).ToList().RandomAt();
+			// Skips the last voice set played; with nothing else left, the whole list is picked from.
+			return d.Where(x => x != lastPlayVoice).ToList().RandomAt() ?? d.RandomAt();
 		}
 		else {
 			return d.RandomAt();

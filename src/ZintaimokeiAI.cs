@@ -40,6 +40,7 @@ public class ZintaimokeiAI : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        SetVars();
         // The count only moves while the game is in PLAY, so pausing does not shorten the chase.
         this.UpdateAsObservable().Where(x=>GameManager.Instance.state == GameManager.GAME_STATE.PLAY).Subscribe(x =>
         {

@@ -13,10 +13,7 @@ namespace EasySelect{
 
         private void Update(){
 			if(!inputEnabled){
-                if (isPress)
-                {
-                    OnKeyUp();
-                }
+                OnKeyUp();
                 return;
             }
             // Acts only on the down edge, unlike the mouse variant, which repeats every frame

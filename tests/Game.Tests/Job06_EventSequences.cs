@@ -91,6 +91,9 @@ public class Job06_EventSequences : EngineTest
         Assert.True(stopped);
         Assert.False(show.setTarget.activeSelf);
         Assert.Equal(AIActionManager.STATE.STOP, manager.actionState);
+        set.isLock = true;                                  // a locked set is only logged
+        manager.Action();
+        Assert.Equal(AIActionManager.STATE.STOP, manager.actionState);
     }
 
     [Fact]

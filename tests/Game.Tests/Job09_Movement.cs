@@ -44,6 +44,10 @@ public class Job09_Movement : EngineTest
         VirtualInput.SetAxis("MouseX", 10f);
         EngineLoop.Step();
         Assert.Equal(20f, ctrl.transform.eulerAngles.y, 2);
+        ctrl.GetComponent<MouseLookRewired>().maxPitchAngle = 30f;
+        VirtualInput.SetAxis("MouseY", -30f);                       // looks down past the limit
+        EngineLoop.Step();
+        Assert.Equal(30f, gm.plyaerCamera.transform.localEulerAngles.x, 2);
         Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
 
         PlayerStateManager.Instance.CursorVisible(true);

@@ -63,6 +63,34 @@ public class Job10_Interact : EngineTest
         Assert.True(door.isOpen);
         Assert.Equal(90f, door.target.transform.localEulerAngles.y, 1);
         Assert.True(door.col.isTrigger);
+
+        // Hiding drops the target and the input while the key is down; the next press still acts.
+        var input = gui.GetComponent<EasySelectInputUnityRewired>();
+        VirtualInput.SetButton("Interact", true); EngineLoop.Step(60);
+        input.inputEnabled = false; UniRx.MessageBroker.Default.Publish<SelectorObject>(null);
+        VirtualInput.SetButton("Interact", false); EngineLoop.Step();
+        input.inputEnabled = true; VirtualInput.Press("Interact"); EngineLoop.Step(60);
+        Assert.True(door.isOpen);
+    }
+
+    [Fact]
+    public void ARangeHighlightStaysWhileThePlayerIsNearWhenAnotherItemGoes()
+    {
+        Make<CharacterController>("Player").gameObject.layer = 8;
+        HighlightEffect Item(float x)
+        {
+            var go = new GameObject("Key");
+            go.transform.position = new Vector3(x, 0, 2);
+            go.AddComponent<BoxCollider>(); go.AddComponent<Rigidbody>(); go.AddComponent<HighLightPluseBridge>();
+            go.AddComponent<HighLightTrigger>().DetectsOnLayers = 1 << 8;
+            return go.AddComponent<HighlightEffect>();
+        }
+        var first = Item(0); var next = Item(1);
+        EngineLoop.Step(2);
+        Assert.True(first.highlighted && next.highlighted);
+        Object.Destroy(first.gameObject);
+        EngineLoop.Step(2);
+        Assert.True(next.highlighted);
     }
 
     [Fact]

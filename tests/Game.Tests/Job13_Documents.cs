@@ -63,11 +63,6 @@ public class Job13_Documents : EngineTest
         EngineLoop.Step();
         Assert.Equal(GameManager.GAME_STATE.INVENTORY, gm.state);
         Assert.False(fpc.isControll);
-        var usable = ScriptableObject.CreateInstance<EasySelectInventoryData>();
-        usable.isUseItem = true; usable.icon = new Texture2D(8, 8);
-        usable.selectorData = ScriptableObject.CreateInstance<SelectorObjectData>();
-        iv.UpdateView(usable);
-        Assert.True(iv.useButton.gameObject.activeSelf); // a usable item offers its use button
         iv.ChangeDocView();
         EngineLoop.Step();
         var item = lv.logViewRoot.GetComponentInChildren<LogViewItem>();

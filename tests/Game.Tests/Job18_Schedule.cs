@@ -83,7 +83,9 @@ public class Job18_Schedule : EngineTest
 
         var clock = Make<ClockObject>();
         clock.bigHand = new GameObject("big"); clock.littleHand = new GameObject("little");
-        clock.SetTime(3, 45);
+        tm.timeData.hour = 3; tm.timeData.min = 44; tm.timeData.sec = 50f;
+        EngineLoop.Step(11);                               // the dial follows the game clock to 3:45
+        tm.stopTime = true;
         EngineLoop.Step(70);
         Assert.Equal(270f, System.MathF.Round(clock.bigHand.transform.localEulerAngles.z));      // minute hand
         Assert.Equal(112f, System.MathF.Round(clock.littleHand.transform.localEulerAngles.z));   // hour hand

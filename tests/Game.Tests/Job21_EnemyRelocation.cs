@@ -84,6 +84,7 @@ public class Job21_EnemyRelocation : EngineTest
         Assert.Equal(3f, enemy.transform.position.x, 3);
         Assert.True(ai.enabled);
         Assert.Equal(ES.NONE, events.state);
+        Assert.Equal(WarpAreaObject.WARP_STATE.NONE, warp.state);   // the hole is ready for the next warp
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class Job25_Mannequin : EngineTest
         var psm = EnemyRig.Player();
         psm.player.transform.position = new Vector3(0, 0, 5);
         psm.player.AddComponent<BoxCollider>();
-        var mokei = EnemyRig.Off<ZintaimokeiAI>();
+        var mokei = Make<ZintaimokeiAI>();
         mokei.speedRun = 5;
         var see = mokei.gameObject.AddComponent<MokeiPlayerSensorEvent>();
         see.mokei = mokei;
@@ -30,6 +30,7 @@ public class Job25_Mannequin : EngineTest
         see.sensor.ObstructedByLayers = ~0;
 
         EngineLoop.Step(2);
+        Assert.Same(psm.player, see.ai.GetVariable("Player").GetValue());
         Assert.Equal(S.MOVE, see.state);
         Assert.False(see.ai.enabled);
         Assert.Same(see.discoverAnim.Clip, see.anim.States.Current.Clip);

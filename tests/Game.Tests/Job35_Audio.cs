@@ -37,6 +37,9 @@ public class Job35_Audio : EngineTest
         MessageBroker.Default.Publish(PlayerStateManager.PLAYER_STATE.HIDE);   // ignored: still talking
         Assert.Equal("Skip", live.telopText.text);
         EngineLoop.Step(70);
+        live.ApproachVoice();                                                 // its only set plays again
+        Assert.True(live.liveAudio.isPlaying);
+        EngineLoop.Step(70);
         MessageBroker.Default.Publish(PlayerStateManager.PLAYER_STATE.HIDE);
         Assert.Equal("Settings", live.telopText.text);
 

@@ -17,8 +17,15 @@ namespace UnityEngine
         internal readonly List<Transform> m_Children = new List<Transform>();
 
         public Vector3 localPosition = Vector3.zero;
-        public Quaternion localRotation = Quaternion.identity;
+        Quaternion m_LocalRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
+
+        // Kept at unit length, as the engine does with an assigned rotation.
+        public Quaternion localRotation
+        {
+            get { return m_LocalRotation; }
+            set { m_LocalRotation = value.normalized; }
+        }
 
         internal Transform()
         {
