@@ -147,7 +147,8 @@ public class AIActionManager : MonoBehaviour
             // nullチェック
             // ロック状態かどうか
             if (actionDataSet != null &&
-                !actionDataSet.isLock)
+                !actionDataSet.isLock &&
+                actionDataSet.actionData.Count > 0)
             {
                 //ONEタイプならロックする
                 if (actionDataSet.owner == AIActionDataSet.OWNER_TYPE.ONE)
@@ -207,12 +208,13 @@ public class AIActionManager : MonoBehaviour
 	/// </summary>
 	private void ResetState()
     {
-        
-        actionState = STATE.STOP;
-        if(actionDataSet != null)
+        // Only a manager in PLAY holds its set's lock, so a stopped one leaves another manager's
+        // lock alone.
+        if(actionDataSet != null && actionState == STATE.PLAY)
         {
             actionDataSet.isLock = false;
         }
+        actionState = STATE.STOP;
     }
     
     /// <summary>
@@ -220,7 +222,11 @@ public class AIActionManager : MonoBehaviour
     /// </summary>
     private void GetNextAction()
     {
-        // Resets and starts the attached set from the beginning.
-        actionDataSet.SetData(this);
+        // Resets and starts the attached set from the beginning; with no set attached, nothing
+        // happens.
+        if (actionDataSet != null)
+        {
+            actionDataSet.SetData(this);
+        }
     }
 }

@@ -17,6 +17,14 @@ public class DebugAI : MonoBehaviour
         }
     }
 
+    private void OnDisable()
+    {
+        if (ai != null)
+        {
+            ai.onSearchPath -= Update;
+        }
+    }
+
     // Start is called before the first frame update
     void Start()
     {

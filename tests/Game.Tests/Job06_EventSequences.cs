@@ -97,6 +97,32 @@ public class Job06_EventSequences : EngineTest
     }
 
     [Fact]
+    public void NoSetAnEmptySetOrOneHeldByAnotherManagerDoesNotStart()
+    {
+        var first = Make<AIActionManager>("First");
+        first.Play();                                       // no set is ignored
+        var set = first.actionDataSet = Make<AIActionDataSet>("Set");
+        set.owner = AIActionDataSet.OWNER_TYPE.ONE;
+        first.Play();                                       // an empty set is only logged
+        Assert.Equal(AIActionManager.STATE.STOP, first.actionState);
+        Assert.False(set.isLock);
+        var wait = Step<ActionExternalEvent>(set);
+        var second = Make<AIActionManager>("Second");
+        second.actionDataSet = set;
+        EngineLoop.Step();
+        first.Play();
+        EngineLoop.Step();
+        second.Play();
+        EngineLoop.Step();
+        Assert.Equal(AIActionManager.STATE.STOP, second.actionState);
+        Assert.True(set.isLock);
+        wait.isComplate = true;
+        EngineLoop.Step(3);
+        Assert.Equal(AIActionManager.STATE.STOP, first.actionState);
+        Assert.False(set.isLock);
+    }
+
+    [Fact]
     public void RestartStepRestartsTheGivenManager()
     {
         var other = Make<AIActionManager>("Other");

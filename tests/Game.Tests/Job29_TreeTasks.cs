@@ -60,6 +60,20 @@ public class Job29_TreeTasks : EngineTest
         Assert.Equal(4f, path.slowdownDistance);
     }
 
+    [Fact]
+    public void MoveForwardMovesAtItsCappedSpeedPerSecond()
+    {
+        var npc = new GameObject("npc");
+        var move = new MoveForward { target = Var(npc), speed = new SharedFloat { Value = 100 } };
+        move.OnStart();
+        for (int i = 0; i < 60; i++)
+        {
+            EngineLoop.Step();
+            Assert.Equal(TaskStatus.Running, move.OnUpdate());
+        }
+        Assert.Equal(1f, npc.transform.position.z, 0.05f);
+    }
+
     static Tile Room(string name, float x)
     {
         var t = Make<Tile>(name);
