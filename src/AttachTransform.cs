@@ -22,9 +22,8 @@ public class AttachTransform : MonoBehaviour
     {
         if (useOffset)
         {
-            // localPosition is added before TransformPoint, so the offset lands at the local point
-            // plus offset in target space.
-            transform.position = target.transform.TransformPoint(target.transform.localPosition + offset);
+            // The offset is taken in the target's space.
+            transform.position = target.transform.TransformPoint(offset);
         }
         else
         {

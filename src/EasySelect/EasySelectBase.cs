@@ -44,10 +44,13 @@ namespace EasySelect{
 		}
 
 		public void DetectedClearEvent(GameObject go, Sensor s){
-			// Losing one object while others are still detected keeps the current target.
+			// Losing the current target while others are still detected moves the target to the
+			// nearest one left; losing another object keeps it.
 			if(raySensor.DetectedObjects.Count == 0){
 				ResetTarget();
 				SendDetectedEvent();
+			}else if(go == _currentTarget){
+				DetectedEvent(go, s);
 			}
 		}
 

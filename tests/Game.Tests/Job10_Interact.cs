@@ -74,6 +74,32 @@ public class Job10_Interact : EngineTest
     }
 
     [Fact]
+    public void LosingTheTargetWhileAnotherIsInViewTargetsTheOther()
+    {
+        var gui = Eye();
+        var near = Target<SelectorExecuteObject>("Near");
+        var far = Target<SelectorExecuteObject>("Far");
+        far.transform.position = new Vector3(0, 0, 4);
+        near.gameObject.SetActive(true); far.gameObject.SetActive(true);
+        EngineLoop.Step(2);
+        Assert.Same(near, gui.selector.interactTarget);
+        near.ExitTrigger();
+        EngineLoop.Step(2);
+        Assert.Same(far, gui.selector.interactTarget);
+    }
+
+    [Fact]
+    public void AnAttachedObjectSitsAtItsTargetPlusTheOffset()
+    {
+        var follow = Make<AttachTransform>();
+        follow.target = new GameObject("Hand").transform;
+        follow.target.position = new Vector3(1, 0, 0);
+        follow.useOffset = true; follow.offset = new Vector3(0, 1, 0);
+        EngineLoop.Step();
+        Assert.Equal(new Vector3(1, 1, 0), follow.transform.position);
+    }
+
+    [Fact]
     public void ARangeHighlightStaysWhileThePlayerIsNearWhenAnotherItemGoes()
     {
         Make<CharacterController>("Player").gameObject.layer = 8;
