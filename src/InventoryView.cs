@@ -101,9 +101,12 @@ public class InventoryView : MonoBehaviour
             string nameLavel = EasySelectLangManagerBase.Instance.GetTranslation(d.selectorData.nameKey);
             nameLabel.text = nameLavel;
             infoLabel.text = EasySelectLangManagerBase.Instance.GetTranslation(d.selectorData.infoKey);
-            // A new Sprite is made on each update with its pivot at the bottom left and 16 pixels
-            // per unit.
-            portrait.sprite = Sprite.Create(d.icon, new Rect(0, 0, d.icon.width, d.icon.height), Vector2.zero, 16);
+            // A new Sprite is made only when the icon's texture changes, with its pivot at the
+            // bottom left and 16 pixels per unit.
+            if (portrait.sprite == null || portrait.sprite.texture != d.icon)
+            {
+                portrait.sprite = Sprite.Create(d.icon, new Rect(0, 0, d.icon.width, d.icon.height), Vector2.zero, 16);
+            }
             portrait.gameObject.SetActive(true);
             // The use button is hidden in both branches.
             useButton.gameObject.SetActive(false);

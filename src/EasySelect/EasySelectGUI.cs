@@ -40,6 +40,7 @@ namespace EasySelect{
 					longtapCanvas.alpha = 0.6f;
 				}else{
 					nameLabel.Localize(tmpSelectorObject.data.nameKey);
+					longtapCanvas.alpha = 0f;
 				}
 				if(tmpSelectorObject.data.useCustomReticle){
 					isCustomReticle = true;

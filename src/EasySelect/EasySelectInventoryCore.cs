@@ -59,7 +59,7 @@ namespace EasySelect{
 				EasySelectInventoryData data = dataBase.GetItemData(itemID);
 				EasySelectInventoryItemValue nowItem = itemList.Where(x=>x.itemID == itemID).FirstOrDefault();
 				if(nowItem != null){
-					nowItem.value += getValue;
+					nowItem.value = Mathf.Min(nowItem.value + getValue, data.maxValue);
 					SendEvent(EasySelectInventoryItemValueChange.MODE.CREATE,data);
 				}
 			}

@@ -46,9 +46,12 @@ namespace EasySelect
                 {
                     itemValueLabel.text = "";
                 }
-                // A new Sprite is built from the texture on every redraw; the icon must be
+                // A new Sprite is built only when the icon's texture changes; the icon must be
                 // non-null whenever itemValue is not 0.
-                itemIcon.sprite = Sprite.Create(itemData.icon, new Rect(0, 0, itemData.icon.width, itemData.icon.height), Vector2.zero, 16f, 0, SpriteMeshType.FullRect);            
+                if (itemIcon.sprite == null || itemIcon.sprite.texture != itemData.icon)
+                {
+                    itemIcon.sprite = Sprite.Create(itemData.icon, new Rect(0, 0, itemData.icon.width, itemData.icon.height), Vector2.zero, 16f, 0, SpriteMeshType.FullRect);
+                }
             }
             // The cursor state is set on every call, empty slots included.
             UpdateSelect(isSelect);

@@ -149,6 +149,10 @@ namespace EasySelect
 
         public void SetCloseState()
         {
+            if (sq != null)
+            {
+                sq.Kill();
+            }
             if (doorType == DOORTYPE.ROTATE)
             {
                 target.transform.localEulerAngles = close;

@@ -124,6 +124,10 @@ namespace EasySelect
 
         public void SetCloseState()
         {
+            if (sq != null)
+            {
+                sq.Kill();
+            }
             if (doorType == DRAWER_TYPE.ROTATE)
             {
                 target.transform.localEulerAngles = close;
