@@ -108,10 +108,15 @@ public class BurakuraManager : SingletonMonoBehaviour<BurakuraManager>
     }
 
     /// <summary>
-    /// Stops further spawning and closes every window already spawned, then returns to NONE.
+    /// Stops further spawning and closes every window already spawned, then returns to NONE; a
+    /// running trap also hands the game back to PLAY.
     /// </summary>
     public void CanselEvent()
     {
+        if (state != BURAKURA_STATE.NONE)
+        {
+            SingletonMonoBehaviour<GameManager>.Instance.state = GameManager.GAME_STATE.PLAY;
+        }
         if (createStream != null)
         {
             createStream.Dispose();

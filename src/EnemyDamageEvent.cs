@@ -215,7 +215,11 @@ public class EnemyDamageEvent : EnemyEventBase
 
                     EnemyVoiceManager.Instance.PlayAttackMovieLetterEnd();
 
-                    AttackStart();
+                    // A dialogue may have cancelled the attack during the wait.
+                    if (isEventPlay)
+                    {
+                        AttackStart();
+                    }
                 }).AddTo(gameObject);
                 SportsDayLiveManager.Instance.GoalVoice();
             }else
@@ -249,7 +253,10 @@ public class EnemyDamageEvent : EnemyEventBase
                     {
                         fakeEndrollEvent.Hide();
                     }
-                    AttackStart();
+                    if (isEventPlay)
+                    {
+                        AttackStart();
+                    }
                 }).AddTo(gameObject);
             }
             else
@@ -437,6 +444,10 @@ public class EnemyDamageEvent : EnemyEventBase
     public void CameraShakeStop()
     {
         damageCamera.transform.localPosition = Vector3.zero;
+        if (_camTween != null)
+        {
+            _camTween.Kill();
+        }
         // Final short shake; PlayerEnabled and the effect reset only run when it completes.
         _camTween = damageCamera.transform.DOShakePosition(0.2f, 1.0f, 50, 90, false, true);
         _camTween.OnComplete(() =>

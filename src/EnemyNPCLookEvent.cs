@@ -47,10 +47,10 @@ public class EnemyNPCLookEvent : EnemyEventBase
         if (detected != null)
         {
             detect = detected.GetComponent<DetectionNPCObject>();
-            if (detect == null || detect.IsExec() == false)
-            {
-                return;
-            }
+        }
+        if (detect == null || detect.IsExec() == false)
+        {
+            return;
         }
 
         // The current clip is saved so EventComplate can fade back to it.

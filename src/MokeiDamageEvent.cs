@@ -208,8 +208,11 @@ public class MokeiDamageEvent : EnemyEventBase
 
     public void CameraShakeStop() {
         damageCamera.transform.localPosition = damageCameraInitPos;
-        // This final shake replaces any running tween reference without killing it, so the two
-        // tweens may overlap briefly.
+        // This final shake replaces any running tween, so the two never overlap.
+        if (_camTween != null)
+        {
+            _camTween.Kill(false);
+        }
         _camTween = damageCamera.transform.DOShakePosition(0.2f, 1, 50, 90);
         _camTween.OnComplete(()=> {
             damageCamera.transform.localPosition = damageCameraInitPos;

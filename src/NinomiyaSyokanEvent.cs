@@ -96,7 +96,10 @@ public class NinomiyaSyokanEvent : MonoBehaviour
                 .Take(1)
                 .Subscribe(x => {
                     //通知が来たらショットアクション再生
-                    shotAction.Play();
+                    if (shotAction != null)
+                    {
+                        shotAction.Play();
+                    }
                 })
                 .AddTo(ai.gameObject);
         }

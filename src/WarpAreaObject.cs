@@ -200,11 +200,13 @@ public class WarpAreaObject : MonoBehaviour
         {
             Destroy(effectObject);
         }
+        effectObject = null;
         
         if (subEffectObject != null)
         {
             Destroy(subEffectObject);
         }
+        subEffectObject = null;
     }
     
 }

@@ -74,11 +74,21 @@ public class Job22_EnemyLures : EngineTest
     }
 
     [Fact]
-    public void NpcWhoseReactionWasPlayedIsNotPlayedAgain()
+    public void NpcWhoseReactionWasPlayedOrThatIsGoneIsNotPlayed()
     {
         var npc = Make<DetectionNPCObject>("Npc");
         Assert.True(npc.IsExec());
         npc.RemoveEvent(); // what EnemyNPCLookEvent calls once the reaction started
         Assert.False(npc.IsExec());
+
+        var look = Enemy().AddComponent<EnemyNPCLookEvent>();
+        look.eventManager = events;
+        look.sensor = Make<SensorToolkit.RangeSensor>("Eyes");
+        look.sensor.SensorUpdateMode = SensorToolkit.RangeSensor.UpdateMode.Manual;
+        look.sensor.DetectedObjects.Add(npc.gameObject);
+        Object.Destroy(npc.gameObject);
+        EngineLoop.Step();
+        look.ExecAction();
+        Assert.Equal(EnemyEventManager.EVENT_STATE.NONE, events.state);
     }
 }

@@ -107,7 +107,7 @@ public class Job24_Traps : EngineTest
     }
 
     [Fact]
-    public void PopUpTrapSprungAgainWhileSpawningIsIgnored()
+    public void PopUpTrapSprungAgainWhileSpawningIsIgnoredAndCancelHandsBackPlay()
     {
         EnemyRig.Player();
         var pop = PopUps();
@@ -117,6 +117,10 @@ public class Job24_Traps : EngineTest
         EngineLoop.Step(60);
         Assert.Equal(3, pop.burakuraRoot.GetComponentsInChildren<BurakuraWindow>().Length);
         Assert.Equal(BurakuraManager.BURAKURA_STATE.WAIT, pop.state);
+        pop.CanselEvent(); // what an enemy attack does on contact
+        EngineLoop.Step();
+        Assert.Empty(pop.burakuraRoot.GetComponentsInChildren<BurakuraWindow>());
+        Assert.Equal(GameManager.GAME_STATE.PLAY, GameManager.Instance.state);
     }
 
     [Fact]

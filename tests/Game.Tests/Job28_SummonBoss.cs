@@ -46,16 +46,14 @@ public class Job28_SummonBoss : EngineTest
         return m;
     }
 
-    [Fact]
-    public void SummonsDissolveInAndTheWaveEndsWhenBothHaveExploded()
+    static NinomiyaSyokanEvent Summoner(GameObject player, int count)
     {
-        var player = new GameObject("player");
         player.transform.position = new Vector3(0, 0, -50);
         player.AddComponent<CharacterController>();
         var psm = Make<PlayerStateManager>(); psm.enabled = false; psm.player = player;
         var ev = Make<NinomiyaSyokanEvent>();
-        ev.createValue = 2;
-        for (int i = 0; i < 2; i++)
+        ev.createValue = count;
+        for (int i = 0; i < count; i++)
         {
             var go = new GameObject("pt"); go.SetActive(false);
             go.transform.position = new Vector3(i * 10, 0, 0);
@@ -66,6 +64,14 @@ public class Job28_SummonBoss : EngineTest
         }
         ev.ninomiyaPrefab = NinomiyaPrefab();
         ev.effectSummon = PrefabAsset.Create("summonFx");
+        return ev;
+    }
+
+    [Fact]
+    public void SummonsDissolveInAndTheWaveEndsWhenBothHaveExploded()
+    {
+        var player = new GameObject("player");
+        var ev = Summoner(player, 2);
         int shots = 0, ended = 0;
         ev.shotAction = Actions(() => shots++);
         ev.endAction = Actions(() => ended++);
@@ -105,5 +111,19 @@ public class Job28_SummonBoss : EngineTest
         Assert.Equal(NinomiyaSyokanEvent.STATE.NONE, ev.currentState);
         EngineLoop.Step(61);
         Assert.True(a == null && b == null);
+    }
+
+    [Fact]
+    public void SummonWithoutAShotActionStillExplodes()
+    {
+        var ev = Summoner(new GameObject("player"), 1);
+        ev.endAction = Actions(() => { });
+        EngineLoop.Step();
+        ev.Summon();
+        ev.SummonInit();
+        var a = ev.aiList[0];
+        a.BomeTimerStart();
+        EngineLoop.Step(60 * 5 + 5);
+        Assert.True(a.isDead);
     }
 }
