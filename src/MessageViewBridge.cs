@@ -18,12 +18,16 @@ public class MessageViewBridge : MonoBehaviour {
 	}
 
 	public void Send(){
-		SingletonMonoBehaviour<MessageView>.Instance.Show (data);
+		var view = SingletonMonoBehaviour<MessageView>.Instance;
 
-		// This subscribes after Show, so a Show ignored because the box was busy still fires this
-		// on the next completion.
-		SingletonMonoBehaviour<MessageView>.Instance.onComplate.Take (1).Subscribe (x => {
-			onComplateEvent.Invoke ();
+		// While the box is busy this waits for it to hide, so the data is shown and onComplateEvent
+		// follows this message's own close.
+		view.ObserveEveryValueChanged (x => x.state).Where (x => x == MessageView.STATE.HIDE).Take (1).Subscribe (s => {
+			view.Show (data);
+
+			view.onComplate.Take (1).Subscribe (x => {
+				onComplateEvent.Invoke ();
+			}).AddTo(this.gameObject);
 		}).AddTo(this.gameObject);
 	}
 }

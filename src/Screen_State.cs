@@ -56,8 +56,8 @@ public class Screen_State : MonoBehaviour
         }
 
         
-        // These checks run in order and each one assigns tamano, so the last one to assign wins.
-        // Setting any screen flag also clears Broken.
+        // These checks run in order and each set flag assigns tamano, so the last one set wins; the
+        // Screen1 default is skipped while Screen3 holds. Setting any screen flag also clears Broken.
         if(Screen3 == true)
         {
             Screen2 = false;
@@ -85,7 +85,7 @@ public class Screen_State : MonoBehaviour
             tamano= -0.186f;
             tamano_v= standar;
         }
-            else
+            else if(Screen3 == false)
             {   
                 tamano= standar;
                 tamano_v= standar;

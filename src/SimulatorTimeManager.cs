@@ -43,11 +43,11 @@ public class SimulatorTimeManager : SingletonMonoBehaviour<SimulatorTimeManager>
         Observable.EveryUpdate()
             .Where(x => !stopTime)
             .Subscribe(x => {
-                // With intervalSec 10, the count stays below it, so UpdateTime runs every frame.
+                // Every intervalSec frames UpdateTime runs once with the game seconds of those frames.
                 intervalSecCount += 1;
-                if(intervalSec > intervalSecCount)
+                if(intervalSecCount >= intervalSec)
                 {
-                    UpdateTime(ref timeData);
+                    UpdateTime(ref timeData, timeSpeed * Time.deltaTime * intervalSecCount);
 
                     intervalSecCount = 0;
                 }

@@ -105,7 +105,7 @@ public class VideoCMManager : MonoBehaviour
             countDownText.text = "" + a;
         }
 
-        if (videoPlayer.frame == (long)(videoPlayer.frameCount - 5))
+        if (videoPlayer.frame >= (long)(videoPlayer.frameCount - 5))
         {
             Debug.Log("AD完了");
             state = ADSTATE.COMPLATE;

@@ -36,7 +36,7 @@ public class Job08_LifeAndGameOver : EngineTest
         adGo.SetActive(false);
         var ad = over.fakeAdManager = adGo.AddComponent<VideoCMManager>();
         ad.videoPlayer = adGo.AddComponent<VideoPlayer>();
-        ad.videoPlayer.clip = new VideoClip { length = 2 };
+        ad.videoPlayer.clip = new VideoClip { length = 2, frameRate = 120 };   // two frames a step: the one five before the end is skipped
         ad.adWindowView = Make<CanvasGroup>();
         ad.adRoot = Make<CanvasGroup>();
         ad.countDownText = Make<Text>();

@@ -51,6 +51,21 @@ public class Job14_Messages : EngineTest
         EngineLoop.Step(61);
         Assert.Equal(MessageView.STATE.HIDE, mv.state);
         Assert.Equal(0, bridge.data.currentPoint);
+
+        var other = Make<MessageViewBridge>();
+        other.data = bridge.data;
+        int otherClosed = 0;
+        other.onComplateEvent.AddListener(() => otherClosed++);
+        bridge.Send();
+        other.Send();                           // the box is busy: waits instead of closing with the first
+        EngineLoop.Step(7);
+        VirtualInput.Press("Enter");
+        EngineLoop.Step(20);
+        VirtualInput.Press("Enter");
+        EngineLoop.Step();
+        Assert.Equal((2, 0), (closed, otherClosed));
+        EngineLoop.Step(61);
+        Assert.Equal(1f, mv.view.alpha);        // then shows its own message
     }
 
     [Fact]

@@ -70,6 +70,7 @@ public class Job18_Schedule : EngineTest
     {
         var tm = Make<SimulatorTimeManager>();
         tm.timeSpeed = 60f;                                // one game second per frame
+        tm.intervalSec = 1;                                // read every frame
         tm.timeData = new TimeDate { hour = 23, min = 59, sec = 50f, checkHour = 23 };
         int days = 0;
         tm.oncePerDayEvent.Subscribe(x => days++);

@@ -74,6 +74,8 @@ public class Job36_Props : EngineTest
         Assert.Equal(Color.white, screen.material.GetColor("_EmissionColor"));
         EngineLoop.Step(60 * 5);
         Assert.Equal(-0.186f, screen.material.mainTextureOffset.y);
+        EngineLoop.Step(60 * 2);
+        Assert.Equal(-1f, screen.material.mainTextureOffset.y);          // the third image from second 7
         cpu.State = false;
         EngineLoop.Step();
         Assert.Equal(Color.black, screen.material.GetColor("_EmissionColor"));
