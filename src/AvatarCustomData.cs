@@ -16,7 +16,7 @@ public class AvatarCustomData : ScriptableObject
     /// </summary>
     public AvatarCustomData Clone()
     {
-        AvatarCustomData data = new AvatarCustomData();
+        AvatarCustomData data = CreateInstance<AvatarCustomData>();
         data.avatarData = avatarData;
         data.customID = customID;
         data.customName = customName;

@@ -11,7 +11,7 @@ public class AvatarSettingData : ScriptableObject
     /// </summary>
     public AvatarSettingData Clone()
     {
-        AvatarSettingData a = new AvatarSettingData();
+        AvatarSettingData a = CreateInstance<AvatarSettingData>();
         a.data = new List<AvatarData>();
         
         for(int i = 0; i < data.Count; i++)

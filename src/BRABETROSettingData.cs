@@ -22,7 +22,7 @@ public class BRABETROSettingData : BRABETROSettingDataBase
     /// The info note is not copied.
     /// </summary>
     public BRABETROSettingData Clone() {
-        var data = new BRABETROSettingData();
+        var data = CreateInstance<BRABETROSettingData>();
         data.settingCategory = this.settingCategory;
         data.settingID = this.settingID;
         data.saveKey = this.saveKey;

@@ -16,7 +16,7 @@ public class BRABETROSliderData : BRABETROSettingDataBase
 	/// </summary>
 	public BRABETROSliderData Clone() {
 
-        var data = new BRABETROSliderData();
+        var data = CreateInstance<BRABETROSliderData>();
         data.settingCategory = this.settingCategory;
         data.settingID = this.settingID;
         data.saveKey = this.saveKey;

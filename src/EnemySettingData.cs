@@ -19,25 +19,22 @@ public class EnemySettingData : ScriptableObject
     public AnimationClip look;
 
     /// <summary>
-    /// Builds a field-by-field copy with new, so edits to the copy leave the asset untouched; any
-    /// new field must be added here too.
+    /// Builds a field-by-field copy with CreateInstance, so edits to the copy leave the asset
+    /// untouched; any new field must be added here too.
     /// </summary>
     public EnemySettingData Clone()
     {
-        var tmp = new EnemySettingData
-        {
-            TargetLostDistance = TargetLostDistance,
-            walkSpeed = walkSpeed,
-            runSpeed = runSpeed,
+        var tmp = CreateInstance<EnemySettingData>();
+        tmp.TargetLostDistance = TargetLostDistance;
+        tmp.walkSpeed = walkSpeed;
+        tmp.runSpeed = runSpeed;
 
-            idle = idle,
-            walk = walk,
-            run = run,
-            angry = angry,
+        tmp.idle = idle;
+        tmp.walk = walk;
+        tmp.run = run;
+        tmp.angry = angry;
 
-            look = look,
-
-        };
+        tmp.look = look;
 
         return tmp;
     }

@@ -49,12 +49,12 @@ public class MessageViewData : ScriptableObject
 
 
     /// <summary>
-    /// The clone is created with new instead of ScriptableObject.CreateInstance; currentPoint
-    /// starts at 0 and info is not copied.
+    /// The clone is created with ScriptableObject.CreateInstance; currentPoint starts at 0 and info
+    /// is not copied.
     /// </summary>
     public MessageViewData Clone()
     {
-        var cloneData = new MessageViewData();
+        var cloneData = CreateInstance<MessageViewData>();
         cloneData.messageList = new List<MessageData>();
         for(int i = 0; i < this.messageList.Count; i++)
         {

@@ -48,24 +48,22 @@ public class ProfileData : ScriptableObject
     /// </summary>
     public ProfileData Clone()
     {
-        var cloneData = new ProfileData
-        {
-            profileID = this.profileID,
-            portrait = this.portrait,
-            LastNameKey = this.LastNameKey,
-            firstNameKey = this.firstNameKey,
-            birthday = this.birthday,
-            signKey = this.signKey,
-            bloodKey = this.bloodKey,
-            bwh = this.bwh,
-            clubKey = this.clubKey,
-            infoKey = this.infoKey,
-            avatarSetting = this.avatarSetting.Clone(),
-            cv = this.cv,
-            cvLink = cvLink,
-            isDead = this.isDead,
-            presentKey = presentKey
-        };
+        var cloneData = CreateInstance<ProfileData>();
+        cloneData.profileID = this.profileID;
+        cloneData.portrait = this.portrait;
+        cloneData.LastNameKey = this.LastNameKey;
+        cloneData.firstNameKey = this.firstNameKey;
+        cloneData.birthday = this.birthday;
+        cloneData.signKey = this.signKey;
+        cloneData.bloodKey = this.bloodKey;
+        cloneData.bwh = this.bwh;
+        cloneData.clubKey = this.clubKey;
+        cloneData.infoKey = this.infoKey;
+        cloneData.avatarSetting = this.avatarSetting.Clone();
+        cloneData.cv = this.cv;
+        cloneData.cvLink = cvLink;
+        cloneData.isDead = this.isDead;
+        cloneData.presentKey = presentKey;
         return cloneData;
     }
 }

@@ -29,18 +29,18 @@ public class ScheduleData : ScriptableObject
     /// </summary>
     public ScheduleData Clone()
     {
-        return new ScheduleData(){ 
-            scheduleID = scheduleID, 
-            scheduleNameKey = scheduleNameKey,
-            hour = hour,
-            min = min,
-            level = level,
-            customBGM = customBGM,
-            useStreamSetting = useStreamSetting,
-            bgmName = bgmName,
-            bgmNameStream = bgmNameStream,
-            isLabelHide = isLabelHide,
-            memo = memo
-        };
+        var data = CreateInstance<ScheduleData>();
+        data.scheduleID = scheduleID;
+        data.scheduleNameKey = scheduleNameKey;
+        data.hour = hour;
+        data.min = min;
+        data.level = level;
+        data.customBGM = customBGM;
+        data.useStreamSetting = useStreamSetting;
+        data.bgmName = bgmName;
+        data.bgmNameStream = bgmNameStream;
+        data.isLabelHide = isLabelHide;
+        data.memo = memo;
+        return data;
     }
 }
