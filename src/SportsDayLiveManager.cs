@@ -65,8 +65,9 @@ public class SportsDayLiveManager : SingletonMonoBehaviour<SportsDayLiveManager>
 			.Subscribe(x => {
 				voiceIdleTime -= Time.deltaTime;
 				if (voiceIdleTime <= 0) {
-					SelectVoice();
+					// SelectVoice sets the next gap itself, so it runs after the default one.
 					UpdateIdleTime();
+					SelectVoice();
 				}
 			}).AddTo(this);
 	}
