@@ -56,7 +56,7 @@ public class Screen_State : MonoBehaviour
         }
 
         
-        // These checks run in order and each set flag assigns tamano, so the last one set wins; the
+        // These checks run in order and each one may assign tamano, so the last to assign wins; the
         // Screen1 default is skipped while Screen3 holds. Setting any screen flag also clears Broken.
         if(Screen3 == true)
         {
