@@ -224,11 +224,11 @@ public class AvatarMaker : MonoBehaviour
             if (currentSetting.avatarType == AVATAR_TYPE.FACE)
             {
                 NPCTalkAnimSetting talkSet = this.gameObject.GetComponent<NPCTalkAnimSetting>();
-                // Unlike CreateAvater, this does not update shapeUtil.
-                BlendShapeUtil utilTmp = ret.GetComponent<BlendShapeUtil>();
-                if (talkSet != null && utilTmp != null)
+                // Like CreateAvater, shapeUtil follows the new face.
+                shapeUtil = ret.GetComponent<BlendShapeUtil>();
+                if (talkSet != null && shapeUtil != null)
                 {
-                    talkSet.SetSkinUtil(utilTmp);
+                    talkSet.SetSkinUtil(shapeUtil);
                 }
             }
         }

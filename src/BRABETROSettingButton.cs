@@ -109,11 +109,11 @@ public class BRABETROSettingButton : BRABETROCategoryButtonBase
     /// <param name="loadValue"></param>
     public override void Load(int loadValue)
     {
-        // Selects the first entry whose saveKeyValue equals loadValue.
+        // Selects the first entry whose saveKeyValue equals loadValue; with none, the index stays.
         for (int i = 0; i < cloneSettingData.infoData.Count; i++)
         {
-            currentPoint = i;
             if (cloneSettingData.infoData[i].saveKeyValue == loadValue) {
+                currentPoint = i;
                 UpdateView();
                 break;
             }

@@ -183,7 +183,7 @@ public class BlendShapeUtil : MonoBehaviour
         {
             _currentIndex++;
 
-            if (_currentIndex > skin.sharedMesh.blendShapeCount)
+            if (_currentIndex >= skin.sharedMesh.blendShapeCount)
             {
                 _currentIndex = 0;
             }
@@ -194,7 +194,7 @@ public class BlendShapeUtil : MonoBehaviour
 
             if (_currentIndex == -1)
             {
-                _currentIndex = skin.sharedMesh.blendShapeCount;
+                _currentIndex = skin.sharedMesh.blendShapeCount - 1;
             }
         }
     }

@@ -112,6 +112,13 @@ public class GUIDeleteEffect : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        // The copies belong to this instance and go with it.
+        Destroy(tmpImgMat);
+        Destroy(tmpTextMat);
+    }
+
 
 
 

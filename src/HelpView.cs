@@ -113,14 +113,14 @@ public class HelpView : MonoBehaviour
     public void Hide()
     {
         // Alpha is forced to 1, so Hide during a fade-in jumps to full before fading out.
+        // isShow drops at once, so the close key and button don't start another fade during it.
+        isShow = false;
         view.alpha = 1;
         view.DOFade(0, fadeTime).OnComplete(()=> {
 
-            // Input stays blocked and isShow stays true until the fade ends, so the close key can
-            // start another fade during it.
+            // Input stays blocked until the fade ends.
             view.blocksRaycasts = false;
             view.interactable = false;
-            isShow = false;
             onHideEvent.Invoke();
 
         });

@@ -78,12 +78,10 @@ public class LLSDFileMaker : MonoBehaviour
         // text.
         if (!File.Exists(path))
         {
-            StreamWriter sw;
-            sw = File.CreateText(path);
-
-            sw.Write(writeData + Base64Convert());
-
-            sw.Close();
+            using (StreamWriter sw = File.CreateText(path))
+            {
+                sw.Write(writeData + Base64Convert());
+            }
         }
         else
         {

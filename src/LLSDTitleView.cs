@@ -156,6 +156,8 @@ public class LLSDTitleView : MonoBehaviour {
         }
         targetView.blocksRaycasts = true;
 
+        // A fade still running from the last change must not carry on past this one.
+        targetView.DOKill();
         targetView.DOFade(1, fadeTime);
     }
 
@@ -165,6 +167,7 @@ public class LLSDTitleView : MonoBehaviour {
         }
         targetView.blocksRaycasts = false;
 
+        targetView.DOKill();
         targetView.DOFade(0, fadeTime);
     }
 }

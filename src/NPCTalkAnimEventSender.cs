@@ -63,7 +63,7 @@ public class NPCTalkAnimEventSender : MonoBehaviour
 
             }
 
-            if (shapeData!=null)
+            if (shapeData!=null && npcAnim != null)
             {
                  npcAnim.skinUtil.SetBlendShape(shapeData.data,isResetShape,isTweenShape);
             }
