@@ -31,22 +31,22 @@ public class ActionAnimancer : AIAction
         {
             Debug.Log("[開始]アニメーション:"+ clip.name);
         }
-        AnimancerComponent f_animancer = animTarget;
-        f_animancer.Animator.applyRootMotion = rootMotion;
+        AnimancerComponent animancer = animTarget;
+        animancer.Animator.applyRootMotion = rootMotion;
         // AlwaysAnimate keeps the animation and root motion advancing while the character is
         // off-screen.
-        f_animancer.Animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;
+        animancer.Animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;
         
         // With no fade, or when this clip is already playing, everything is stopped first so the
         // clip restarts instead of continuing.
-        if (fadeDuration == 0 || f_animancer.IsPlayingClip(clip)) {
-            f_animancer.Stop();
+        if (fadeDuration == 0 || animancer.IsPlayingClip(clip)) {
+            animancer.Stop();
             if (isDebug)
             {
                 Debug.Log("[開始]アニメーションをストップする");
             }
         }
-        state = f_animancer.Play(clip, fadeDuration);
+        state = animancer.Play(clip, fadeDuration);
         // Speed and foot IK apply to the state returned by Play, so they are set on every run.
         state.Speed = animSpeed;
         state.ApplyFootIK = true;
@@ -60,14 +60,14 @@ public class ActionAnimancer : AIAction
         {
             Debug.Log("[開始]非同期アニメーション:" + clip.name);
         }
-        AnimancerComponent f_animancer = animTarget;
-        f_animancer.Animator.applyRootMotion = rootMotion;
-        f_animancer.Animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;
-        if (fadeDuration == 0 || f_animancer.IsPlayingClip(clip))
+        AnimancerComponent animancer = animTarget;
+        animancer.Animator.applyRootMotion = rootMotion;
+        animancer.Animator.cullingMode = AnimatorCullingMode.AlwaysAnimate;
+        if (fadeDuration == 0 || animancer.IsPlayingClip(clip))
         {
-            f_animancer.Stop();
+            animancer.Stop();
         }
-        state = f_animancer.Play(clip, fadeDuration);
+        state = animancer.Play(clip, fadeDuration);
         state.Speed = animSpeed;
         state.ApplyFootIK = true;
         // Yielding the state waits for it to finish. If the coroutine is stopped first, clip is

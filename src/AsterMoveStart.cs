@@ -17,13 +17,13 @@ public class AsterMoveStart : Action
     /// </summary>
     public override TaskStatus OnUpdate()
     {
-         var tarTrans = target.Value.GetComponent<AIPath>();
-        if (tarTrans != null)
+         var aiPath = target.Value.GetComponent<AIPath>();
+        if (aiPath != null)
         {
-            tarTrans.isStopped = false;
-            tarTrans.canSearch = true;
-            tarTrans.canMove = true;
-            tarTrans.enabled = true;
+            aiPath.isStopped = false;
+            aiPath.canSearch = true;
+            aiPath.canMove = true;
+            aiPath.enabled = true;
         }
 
         return TaskStatus.Success;

@@ -153,19 +153,19 @@ public class DungenCreateCheck : MonoBehaviour
     /// </summary>
     void ScanComplate()
     {
-        List<KeyItemSelectorManager> mangaerList = new List<KeyItemSelectorManager>();
+        List<KeyItemSelectorManager> managerList = new List<KeyItemSelectorManager>();
 
         foreach (var item in dungeonGenerator.CurrentDungeon.AllTiles)
         {
-            foreach (var kist in item.GetComponentsInChildren<KeyItemSelectorManager>(true))
+            foreach (var manager in item.GetComponentsInChildren<KeyItemSelectorManager>(true))
             {
-                mangaerList.Add(kist);
+                managerList.Add(manager);
             }
         }
-        mangaerList = mangaerList.Shuffle();
-        for (int i = 0; i < mangaerList.Count; i++)
+        managerList = managerList.Shuffle();
+        for (int i = 0; i < managerList.Count; i++)
         {
-            mangaerList[i].SelectItem();
+            managerList[i].SelectItem();
         }
         GameManager.Instance.SetControllMapDefault();
         PlayerStateManager.Instance.player.SetActive(true);

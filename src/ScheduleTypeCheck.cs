@@ -18,10 +18,10 @@ public class ScheduleTypeCheck : Conditional
     public override TaskStatus OnUpdate()    {
         // The schedule is read again on every update. The task succeeds only on an exact match
         // with checkID.
-        var isDis = ScheduleManager.Instance.GetCurrentSchedule().scheduleID;
+        var scheduleID = ScheduleManager.Instance.GetCurrentSchedule().scheduleID;
 
         //成功
-        if (isDis == checkID)
+        if (scheduleID == checkID)
             return TaskStatus.Success;
         else
             return TaskStatus.Failure;
