@@ -60,8 +60,7 @@ public class ActionDoMovePath : AIAction
         var work = new Vector3[path.Count];
         for (int i = 0; i < path.Count; i++)
         {
-            var pos = path[i].transform.position;
-            work[i] = pos;
+            work[i] = path[i].transform.position;
         }
 
         return work;
