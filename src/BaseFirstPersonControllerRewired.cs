@@ -46,10 +46,10 @@ public class BaseFirstPersonControllerRewired : BaseFirstPersonController
 
     protected override void AnimateView()
     {
-        var LocalPosition = isCrouching ? crouchingHeight : standingHeight;
+        var height = isCrouching ? crouchingHeight : standingHeight;
 
         // Moves the camera at up to 5 units per second toward crouch or stand height.
-        cameraObject.localPosition = Vector3.MoveTowards(cameraObject.localPosition, new Vector3(0, LocalPosition, 0), 5f * Time.deltaTime);
+        cameraObject.localPosition = Vector3.MoveTowards(cameraObject.localPosition, new Vector3(0, height, 0), 5f * Time.deltaTime);
     }
 
     /// <summary>

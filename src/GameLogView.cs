@@ -121,7 +121,7 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
     //入手ログを作る
     public void ShowItemGetLog(EasySelectInventoryData itemData)
     {
-        string itemg = "";
+        string logText = "";
 
         string name = EasySelectLangManagerBase.Instance.GetTranslation(itemData.selectorData.nameKey);
 
@@ -132,54 +132,54 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         {
             // Outside NOMAL mode the verb is replaced by CreateMozibake output of the given length.
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", name, "を拾った");
+                logText = string.Format("{0}{1}", name, "を拾った");
             else
-                itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
+                logText = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
 
         }
         else
         {
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", "GET ", name);
+                logText = string.Format("{0}{1}", "GET ", name);
             else
-                itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(4), name);
+                logText = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(4), name);
 
 
 
         }
 
 
-        AddLog(itemg);
+        AddLog(logText);
 
     }
 
     public void ShowItemDropLog(EasySelectInventoryData itemData)
     {
-        string itemg = "";
+        string logText = "";
 
         string name = EasySelectLangManagerBase.Instance.GetTranslation(itemData.selectorData.nameKey);
 
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", name, "を捨てた");
+                logText = string.Format("{0}{1}", name, "を捨てた");
             else
-                itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
+                logText = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
 
         }
         else
         {
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", "DROP ", name);
+                logText = string.Format("{0}{1}", "DROP ", name);
             else
-                itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(5), name);
+                logText = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(5), name);
 
 
 
         }
 
 
-        AddLog(itemg);
+        AddLog(logText);
 
 
 
@@ -187,37 +187,37 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
 
     public void ShowItemUSELog(EasySelectInventoryData itemData)
     {
-        string itemg = "";
+        string logText = "";
 
         string name = EasySelectLangManagerBase.Instance.GetTranslation(itemData.selectorData.nameKey);
 
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", name, "を使用した");
+                logText = string.Format("{0}{1}", name, "を使用した");
             else
-                itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
+                logText = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(4));
 
         }
         else
         {
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", "USE ", name);
+                logText = string.Format("{0}{1}", "USE ", name);
             else
-                itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(6), name);
+                logText = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(6), name);
 
 
 
         }
 
 
-        AddLog(itemg);
+        AddLog(logText);
 
     }
 
     public void ShowItemEquipLog(EasySelectInventoryData itemData)
     {
-        string itemg = "";
+        string logText = "";
 
         string name = EasySelectLangManagerBase.Instance.GetTranslation(itemData.selectorData.nameKey);
 
@@ -225,27 +225,27 @@ public class GameLogView : SingletonMonoBehaviour<GameLogView>
         if (I2.Loc.LocalizationManager.CurrentLanguage == "Japanese")
         {
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", name, "を装備した");
+                logText = string.Format("{0}{1}", name, "を装備した");
             else
-                itemg = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(5));
+                logText = string.Format("{0}{1}", name, EasySelectLangManagerBase.Instance.CreateMozibake(5));
 
         }
         else
         {
             // This value is always overwritten by the branch below.
-            itemg = string.Format("{0}{1}", "Equip ", name);
+            logText = string.Format("{0}{1}", "Equip ", name);
 
             if (EasySelectLangManagerBase.instance.mode == EasySelectLangManagerBase.MODE.NOMAL)
-                itemg = string.Format("{0}{1}", "Equip ", name);
+                logText = string.Format("{0}{1}", "Equip ", name);
             else
-                itemg = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(7), name);
+                logText = string.Format("{0}{1}", EasySelectLangManagerBase.Instance.CreateMozibake(7), name);
 
 
 
         }
 
 
-        AddLog(itemg);
+        AddLog(logText);
     }
 
 

@@ -42,14 +42,14 @@ public class ItemGetCountManager : SingletonMonoBehaviour<ItemGetCountManager>
             itemIDList.Add(d.itemData.itemID);
         }
 
-        var tmp = itemIDList.Count();
+        var count = itemIDList.Count();
 
         for (int i = 0; i < eventList.Count; i++)
         {
             var data = eventList[i];
             // Matches on equality only; an event whose value is already passed when it is added
             // never fires.
-            if (!data.isExec && data.value == tmp)
+            if (!data.isExec && data.value == count)
             {
                 data.action.Invoke();
                 data.isExec = true;

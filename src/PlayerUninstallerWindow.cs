@@ -44,9 +44,9 @@ public class PlayerUninstallerWindow : MonoBehaviour {
 		var val = 100 - (life.lifeNow / life.lifeMax * 100);
 
 		// The ranges are half-open [min, max); when none matches, only the percentage is shown.
-		var dd = deleteData.Where (x => ((x.progressValueMin <= val) && (x.progressValueMax > val))).FirstOrDefault();
-		if (dd != null) {
-			progressLabel.text = string.Format ("{0}{1}  {2}%", deletePath, dd.deleteFileName, val);
+		var data = deleteData.Where (x => ((x.progressValueMin <= val) && (x.progressValueMax > val))).FirstOrDefault();
+		if (data != null) {
+			progressLabel.text = string.Format ("{0}{1}  {2}%", deletePath, data.deleteFileName, val);
 		} else {
 			progressLabel.text = string.Format ("{0}%", val);
 		}

@@ -94,15 +94,15 @@ public class VideoCMManager : MonoBehaviour
 
     public void UpdateText() // 表示時間の更新
     {
-        double a = System.Math.Floor(videoPlayer.length - videoPlayer.time);
+        double remainingSec = System.Math.Floor(videoPlayer.length - videoPlayer.time);
 
         if (LocalizationManager.CurrentLanguage == "Japanese")
         {
-            countDownText.text = "残り時間　" + a + "秒";
+            countDownText.text = "残り時間　" + remainingSec + "秒";
         }
         else
         {
-            countDownText.text = "" + a;
+            countDownText.text = "" + remainingSec;
         }
 
         if (videoPlayer.frame >= (long)(videoPlayer.frameCount - 5))

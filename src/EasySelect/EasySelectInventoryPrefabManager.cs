@@ -49,14 +49,14 @@ namespace EasySelect{
 			RemovePrefab();
 			if(!input.IsSelectSlotEmptyItem()){
 				EasySelectInventoryItemValue current = inventory.GetSelectSlotItem();
-				EasySelectInventoryData sample = inventory.dataBase.GetItemData(current.itemID);
+				EasySelectInventoryData itemData = inventory.dataBase.GetItemData(current.itemID);
 				// Parenting under itemRoot with the data's local pose places it in hand. The
 				// highlight and minimap icon are turned off while held.
-				currentItem = Object.Instantiate(sample.prefab) as GameObject;
-				currentItem.name = sample.prefab.name;
+				currentItem = Object.Instantiate(itemData.prefab) as GameObject;
+				currentItem.name = itemData.prefab.name;
 				currentItem.transform.parent = itemRoot;
-				currentItem.transform.localPosition = sample.pos;
-				currentItem.transform.localEulerAngles = sample.rot;
+				currentItem.transform.localPosition = itemData.pos;
+				currentItem.transform.localEulerAngles = itemData.rot;
 				currentItem.transform.localScale = Vector3.one;
 				HighLightTrigger itemHighLight = currentItem.GetComponent<HighLightTrigger>();
 				if(itemHighLight != null){
@@ -150,10 +150,10 @@ namespace EasySelect{
 				callObject.TimerSet();
 			}
 
-			DetectionObject dOjb = currentItem.GetComponent<DetectionObject>();//投てき物は敵を検知するように
-			if(dOjb != null){
-				dOjb.isEnabled = true;
-				dOjb.SetItem();
+			DetectionObject detectionObject = currentItem.GetComponent<DetectionObject>();//投てき物は敵を検知するように
+			if(detectionObject != null){
+				detectionObject.isEnabled = true;
+				detectionObject.SetItem();
 			}
 		}
 		
