@@ -52,7 +52,7 @@ namespace EasySelect{
 				EasySelectInventoryData itemData = inventory.dataBase.GetItemData(current.itemID);
 				// Parenting under itemRoot with the data's local pose places it in hand. The
 				// highlight and minimap icon are turned off while held.
-				currentItem = Object.Instantiate(itemData.prefab) as GameObject;
+				currentItem = Object.Instantiate(itemData.prefab);
 				currentItem.name = itemData.prefab.name;
 				currentItem.transform.parent = itemRoot;
 				currentItem.transform.localPosition = itemData.pos;
