@@ -98,8 +98,7 @@ public class InventoryView : MonoBehaviour
 
         if (d != null)
         {
-            string nameLavel = EasySelectLangManagerBase.Instance.GetTranslation(d.selectorData.nameKey);
-            nameLabel.text = nameLavel;
+            nameLabel.text = EasySelectLangManagerBase.Instance.GetTranslation(d.selectorData.nameKey);
             infoLabel.text = EasySelectLangManagerBase.Instance.GetTranslation(d.selectorData.infoKey);
             // A new Sprite is made only when the icon's texture changes, with its pivot at the
             // bottom left and 16 pixels per unit.

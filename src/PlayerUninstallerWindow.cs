@@ -51,9 +51,7 @@ public class PlayerUninstallerWindow : MonoBehaviour {
 			progressLabel.text = string.Format ("{0}%", val);
 		}
 
-		var fill = 1 - (life.lifeNow / life.lifeMax * 1);
-
-		gaze.fillAmount = fill;
+		gaze.fillAmount = 1 - (life.lifeNow / life.lifeMax * 1);
 	}
 
 	public void UpdateRecoverGUI(PlayerLife life){
@@ -61,9 +59,7 @@ public class PlayerUninstallerWindow : MonoBehaviour {
 
 		progressLabel.text = string.Format ("{0} {1}%","Recover Data  " , val);
 
-		var fill = 1 - (life.lifeNow / life.lifeMax * 1);
-
-		gaze.fillAmount = fill;
+		gaze.fillAmount = 1 - (life.lifeNow / life.lifeMax * 1);
 	}
 
 	public void Show(PlayerLife life){

@@ -65,8 +65,7 @@ namespace EasySelect{
 				SetHighLight(true);
 			}
 			// Null is published too, and listeners treat it as "nothing targeted".
-			SelectorObject broadObj = _interactTarget;			
-			MessageBroker.Default.Publish<SelectorObject>(broadObj);
+			MessageBroker.Default.Publish<SelectorObject>(_interactTarget);
 		}
 
 		private void SetHighLight(bool val){
