@@ -8,7 +8,7 @@ public class EasySelectInventoryItemValue {
 
     public EasySelectInventoryItemValue() {
         // A new value has itemID -1 and value 0 until it is set.
-        this.itemID = -1;
+        this.itemID = EasySelectInventoryCore.EMPTY_ID;
         this.value = 0;
     }
 
