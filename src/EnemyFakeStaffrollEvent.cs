@@ -43,7 +43,7 @@ public class EnemyFakeStaffrollEvent : EnemyEventBase
         // Fires only on the transition into a chase, and only when the version is at least 2, the
         // player is not running, no other event blocks, and nothing is showing.
         this.ObserveEveryValueChanged(x => ai.isChase)
-            .Where(x => (int)SingletonMonoBehaviour<EnemyVersionManager>.Instance.CurrentVersion() >= 2)
+            .Where(x => SingletonMonoBehaviour<EnemyVersionManager>.Instance.CurrentVersion() >= EnemyVersionManager.VERSION.UPDATE2)
             .Where(x => ai.isPlayerRun == false)
             .Where(x => IsStateExecutableEvent())
             .Where(x => x == true)

@@ -41,7 +41,7 @@ public class EnemyMovieLetterEvent : EnemyEventBase
 
         // Only the rising edge of isChase in WAIT state can show the letter.
         this.ObserveEveryValueChanged(x => ai.isChase)
-            .Where(x => (int)SingletonMonoBehaviour<EnemyVersionManager>.Instance.CurrentVersion() >= 2)
+            .Where(x => SingletonMonoBehaviour<EnemyVersionManager>.Instance.CurrentVersion() >= EnemyVersionManager.VERSION.UPDATE2)
             .Where(x => ai.isPlayerRun == false)
             .Where(x => IsStateExecutableEvent())
             .Where(x => x == true)

@@ -51,7 +51,7 @@ public class EnemyTrapObject : MonoBehaviour
     {
         if (!this.gameObject.GetComponent<Collider>())
         {
-            SphereCollider sphere = (SphereCollider)this.gameObject.AddComponent<SphereCollider>(); //スフィアコライダー
+            SphereCollider sphere = this.gameObject.AddComponent<SphereCollider>(); //スフィアコライダー
             sphere.isTrigger = true;
         }
 
