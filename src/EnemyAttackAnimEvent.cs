@@ -81,9 +81,7 @@ public class EnemyAttackAnimEvent : MonoBehaviour
                 isPlayerDead = true;
             }
 
-            float pg = (lifeNow / lifeMax) * 1.0f;
-
-            lifeGazePlayer.fillAmount = pg;
+            lifeGazePlayer.fillAmount = lifeNow / lifeMax;
 
             if (isPlayerDead)
             {

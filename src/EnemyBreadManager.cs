@@ -35,7 +35,7 @@ public class EnemyBreadManager : SingletonMonoBehaviour<EnemyBreadManager>
 			.Where(x => state == BREAD_STATE.EAT)
 			.Subscribe(x =>
 			{
-				timer -= (1.0f * Time.deltaTime);
+				timer -= Time.deltaTime;
 
 				if(timer <= 0)
                 {

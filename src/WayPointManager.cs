@@ -139,9 +139,7 @@ public class WayPointManager : SingletonMonoBehaviour<WayPointManager>
 
         // If the player has no current tile the list is empty and the result depends on RandomAt
         // with no elements.
-        var tile = tiles.RandomAt();
-
-        return tile;
+        return tiles.RandomAt();
     }
 
 
@@ -176,9 +174,7 @@ public class WayPointManager : SingletonMonoBehaviour<WayPointManager>
         // reachable.
         tiles.Remove(enemy.GetCurrentArea());
 
-        var tile = tiles.RandomAt();
-
-        return tile;
+        return tiles.RandomAt();
     }
 
     //プレイヤーと同じ部屋以外
@@ -214,8 +210,6 @@ public class WayPointManager : SingletonMonoBehaviour<WayPointManager>
         //プレイヤーと同じ部屋は抜く
         tiles.Remove(mapChecker.GetCurrentMapTile());
 
-        var tile = tiles.RandomAt();
-
-        return tile;
+        return tiles.RandomAt();
     }
 }
