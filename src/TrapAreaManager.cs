@@ -35,15 +35,15 @@ public class TrapAreaManager : SingletonMonoBehaviour<TrapAreaManager> {
 
 	//現在いるエリアに警報トラップが設置されているかどうかを判定
 	public bool IsCurrentRoomSetTrap (TrapAreaObject[] trapData) {
-		bool b = false;
+		bool isSet = false;
 		for (int i = 0; i < trapData.Length; i++) {
-			if (!b) {
+			if (!isSet) {
 				if (trapData[i].data.isSet) {
-					b = true;
+					isSet = true;
 					break;
 				}
 			}
 		}
-		return b;
+		return isSet;
 	}
 }
