@@ -31,13 +31,13 @@ public class ItemEffectManager : SingletonMonoBehaviour<ItemEffectManager>
             {
                 // Gauge fill is the remaining fraction: with effectTimeSec 10 and timerCount 4 the
                 // gauge shows 0.6.
-                staminaInfinityGaze.UpdateGaze(1 - (staminaInfinityMode.timerCount / staminaInfinityMode.effectTimeSec * 1f));
+                staminaInfinityGaze.UpdateGaze(1 - (staminaInfinityMode.timerCount / staminaInfinityMode.effectTimeSec));
             }).AddTo(this);
 
         this.UpdateAsObservable().Where(x => speedUpMode.state == ItemEffectData.STATE.EFFECT)
            .Subscribe(x =>
            {
-               speedUpModeGaze.UpdateGaze(1 - (speedUpMode.timerCount / speedUpMode.effectTimeSec * 1f));
+               speedUpModeGaze.UpdateGaze(1 - (speedUpMode.timerCount / speedUpMode.effectTimeSec));
            }).AddTo(this);
     }
 

@@ -51,7 +51,7 @@ public class PlayerUninstallerWindow : MonoBehaviour {
 			progressLabel.text = string.Format ("{0}%", val);
 		}
 
-		gaze.fillAmount = 1 - (life.lifeNow / life.lifeMax * 1);
+		gaze.fillAmount = 1 - life.lifeNow / life.lifeMax;
 	}
 
 	public void UpdateRecoverGUI(PlayerLife life){
@@ -59,7 +59,7 @@ public class PlayerUninstallerWindow : MonoBehaviour {
 
 		progressLabel.text = string.Format ("{0} {1}%","Recover Data  " , val);
 
-		gaze.fillAmount = 1 - (life.lifeNow / life.lifeMax * 1);
+		gaze.fillAmount = 1 - life.lifeNow / life.lifeMax;
 	}
 
 	public void Show(PlayerLife life){

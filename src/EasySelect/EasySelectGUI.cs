@@ -58,7 +58,7 @@ namespace EasySelect{
 			// The floored remaining amount fills the gauge. For example, max 100 and value 37.4
 			// give 62, so the gauge shows 62% and fills to 0.62.
 			float val = Mathf.Floor(lto.longTapValueMax - lto.longTapValue);
-			longtapValueImg.fillAmount = (val / lto.longTapValueMax) * 1;
+			longtapValueImg.fillAmount = val / lto.longTapValueMax;
 			longtapValueText.text = val.ToString() + "%";
 			nameLabel.label.text = nameLabel.Localize(lto.data.nameKey);
 		}
