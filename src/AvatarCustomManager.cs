@@ -116,9 +116,9 @@ public class AvatarCustomManager : SingletonMonoBehaviour<AvatarCustomManager>
         // object was created.
         if (ES3.KeyExists("IsCustomColor") && ES3.KeyExists("customColor"))
         {
-            var isCustom = ES3.Load<bool>("IsCustomColor");
+            var isSavedCustomColor = ES3.Load<bool>("IsCustomColor");
             var color = ES3.Load<Color>("customColor");
-            if (isCustom && currentHairObject != null)
+            if (isSavedCustomColor && currentHairObject != null)
             {
                 isCustomColor = true;
                 currentHairObject.GetComponentsInChildren<Renderer>().ToList().ForEach(x => {
@@ -257,12 +257,12 @@ public class AvatarCustomManager : SingletonMonoBehaviour<AvatarCustomManager>
 
         if(prevID == -1)
         {
-            int nulValue = targetData.Count - 1;
-            prevData = targetData[nulValue];
+            int lastID = targetData.Count - 1;
+            prevData = targetData[lastID];
             if (at == AvatarMaker.AVATAR_TYPE.HAIR)
-                currentHairID = nulValue;
+                currentHairID = lastID;
             else if (at == AvatarMaker.AVATAR_TYPE.FACE_ITEM)
-                currentFaceID = nulValue;
+                currentFaceID = lastID;
         }
         else
         {
@@ -283,20 +283,20 @@ public class AvatarCustomManager : SingletonMonoBehaviour<AvatarCustomManager>
     /// In PLAY mode this returns before currentHairData or currentFaceData is set, so the
     /// Update...Data methods do nothing there.
     /// </summary>
-    void UpdateLabel(AvatarMaker.AVATAR_TYPE at, AvatarCustomData tmpData)
+    void UpdateLabel(AvatarMaker.AVATAR_TYPE at, AvatarCustomData customData)
     {
         if (mode == MODE.PLAY)
             return;
 
         if(at == AvatarMaker.AVATAR_TYPE.HAIR)
         {
-            currentHairData = tmpData;
+            currentHairData = customData;
             // D2 pads to two digits: index 3 shows as HAIR03.
             hairText.text = "HAIR" + currentHairID.ToString("D2");
         }
         else if(at == AvatarMaker.AVATAR_TYPE.FACE_ITEM)
         {
-            currentFaceData = tmpData;
+            currentFaceData = customData;
             faceText.text = "FACE" + currentFaceID.ToString("D2");
         }
     }
