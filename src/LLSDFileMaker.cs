@@ -93,9 +93,9 @@ public class LLSDFileMaker : MonoBehaviour
     public string Base64Convert()
     {
         //Texture2dをJpgに変換し、Base64に変換する
-        byte[] pngData = imgFile.EncodeToJPG();
+        byte[] jpgData = imgFile.EncodeToJPG();
 
-        return System.Convert.ToBase64String(pngData);
+        return System.Convert.ToBase64String(jpgData);
     }
 
     public void CreateDir()

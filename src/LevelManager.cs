@@ -28,13 +28,13 @@ public class LevelManager : SingletonMonoBehaviour<LevelManager>
     /// </summary>
     public LEVEL Load() {
         if (ES3.KeyExists(SAVE_KEY)) {
-            int levelNUmber = ES3.Load<int>(SAVE_KEY);
+            int levelNumber = ES3.Load<int>(SAVE_KEY);
 
-            if (levelNUmber == 0) {
+            if (levelNumber == (int)LEVEL.EASY) {
                 return LEVEL.EASY;
-            }else if (levelNUmber == 1) {
+            }else if (levelNumber == (int)LEVEL.NOMAL) {
                 return LEVEL.NOMAL;
-            }else if (levelNUmber == 2) {
+            }else if (levelNumber == (int)LEVEL.HARD) {
                 return LEVEL.HARD;
             }else {
                 return LEVEL.VERY_HARD;
