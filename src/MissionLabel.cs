@@ -11,25 +11,25 @@ public class MissionLabel : MonoBehaviour
 {
     public Text label;
     public bool isComplate;
-    private MissionData tmpMissionData;
+    private MissionData missionData;
 
     // Start is called before the first frame update
     void Start()
     {
         //更新
         MessageBroker.Default.Receive<LocalizeTextUpdate>()
-            .Where(x => tmpMissionData != null)
+            .Where(x => missionData != null)
             .Subscribe(x =>
         {
-            UpdateText(tmpMissionData);
+            UpdateText(missionData);
         }).AddTo(this);
 
     }
 
     public void UpdateText(MissionData d)
     {
-        tmpMissionData = d;
-        string txt = EasySelectLangManagerBase.Instance.GetTranslation(tmpMissionData.missionTextKey);
+        missionData = d;
+        string txt = EasySelectLangManagerBase.Instance.GetTranslation(missionData.missionTextKey);
         if(isComplate)
         {
             // The check mark prefix is added after translation, so it is the same in every

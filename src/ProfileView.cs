@@ -78,12 +78,12 @@ public class ProfileView : SingletonMonoBehaviour<ProfileView> {
 	}
 
 	public void UpdateProfile(ProfileData d){
-		var tmpStr = EasySelectLangManagerBase.Instance.GetTranslation(d.firstNameKey) + EasySelectLangManagerBase.Instance.GetTranslation(d.LastNameKey);
-		nameLabel.text = tmpStr;
+		var fullName = EasySelectLangManagerBase.Instance.GetTranslation(d.firstNameKey) + EasySelectLangManagerBase.Instance.GetTranslation(d.LastNameKey);
+		nameLabel.text = fullName;
 
 		// The "(DELETE)" tag is shown only when dead mode is on and the character is marked dead.
 		if(isDeadMode && d.isDead){
-			nameLabel.text = tmpStr + "(DELETE)";
+			nameLabel.text = fullName + "(DELETE)";
 		}
 
 		koukandoLabel.text = EasySelectLangManagerBase.Instance.GetTranslation (d.koukando);

@@ -15,7 +15,7 @@ public class TelopTextManager : MonoBehaviour {
 	/// </summary>
 	public bool isPlayVoice; //先生が話しているか
 	public EnemyVoiceData voiceData;
-	private GameObject tmpGUI;
+	private GameObject telopGUI;
 
 	// Use this for initialization
 	void Start () {
@@ -28,8 +28,8 @@ public class TelopTextManager : MonoBehaviour {
 					if (telopText != null) {
 						telopText.text = string.Empty;
 					}
-					if (autoDeleteGUI && tmpGUI != null) {
-						Destroy(tmpGUI);
+					if (autoDeleteGUI && telopGUI != null) {
+						Destroy(telopGUI);
 					}
 				}
 			}).AddTo(this);
@@ -42,9 +42,9 @@ public class TelopTextManager : MonoBehaviour {
 	//該当するボイスを再生する
 	public void PlayVoice (EnemyVoiceData d) {
 		// テキストを所持するGUIがなかったら生成
-		if (tmpGUI == null) {
-			tmpGUI = Instantiate(telopGUIPrefab);
-			telopText = tmpGUI.transform.Find("TelopText").GetComponent<Text>();
+		if (telopGUI == null) {
+			telopGUI = Instantiate(telopGUIPrefab);
+			telopText = telopGUI.transform.Find("TelopText").GetComponent<Text>();
 		}
 		//プレイヤー自身が死亡状態ならキャンセル
 		if (SingletonMonoBehaviour<PlayerStateManager>.Instance.state == PlayerStateManager.PLAYER_STATE.DEAD) {

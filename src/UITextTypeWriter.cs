@@ -22,7 +22,7 @@ public class UITextTypeWriter : MonoBehaviour
 
 	public Text						bodyLabel;
 	[Multiline]
-	string							tmpText;
+	string							allText;
 
 	public enum TYPE_STATE
 	{
@@ -50,7 +50,7 @@ public class UITextTypeWriter : MonoBehaviour
 	/// </summary>
 	public void Init()
 	{
-		tmpText						= bodyLabel.text;
+		allText						= bodyLabel.text;
 		bodyLabel.text 				= "";
 		state						= TYPE_STATE.NOME;
 	}
@@ -81,10 +81,10 @@ public class UITextTypeWriter : MonoBehaviour
 		{
 			dp						= Observable
 									.Interval(System.TimeSpan.FromSeconds(typeSpeedSec))
-									.Take(tmpText.Length + 1)
+									.Take(allText.Length + 1)
 									.Subscribe(x =>
 									{
-										bodyLabel.text 		= tmpText.Substring(0, cnt);
+										bodyLabel.text 		= allText.Substring(0, cnt);
 										cnt++;
 									}, () =>
 									{
@@ -99,7 +99,7 @@ public class UITextTypeWriter : MonoBehaviour
 
 			// typeSpeedSec is the whole tween duration here, not a per-character delay.
 			bodyLabel
-			.DOText(tmpText, typeSpeedSec, true, ScrambleMode.None, null)
+			.DOText(allText, typeSpeedSec, true, ScrambleMode.None, null)
 			.SetEase(Ease.Linear)
 			.OnUpdate(() =>
 			{

@@ -41,16 +41,16 @@ namespace EasySelect
         public string CreateMozibake(int leng)
         {
             //文字列のサンプル
-            string lengX = "上←入力欄に文字化けさせたい文字を入力してください。↓「文字化けさせる／」を押します。生成された文字化け文字を「コピー」して使ってください。 そのままダイレクトにペイストすることもできます！";
+            string sampleText = "上←入力欄に文字化けさせたい文字を入力してください。↓「文字化けさせる／」を押します。生成された文字化け文字を「コピー」して使ってください。 そのままダイレクトにペイストすることもできます！";
 
             // Builds leng random characters picked from the sample text; a leng of 0 or less
             // returns "".
-            string tmpX = "";
+            string mozibake = "";
             for (int i = 0; i < leng; i++)
             {
-                tmpX = tmpX + lengX.RandomAt().ToString();
+                mozibake = mozibake + sampleText.RandomAt().ToString();
             }
-            return tmpX;
+            return mozibake;
         }
 
     }
