@@ -80,11 +80,11 @@ public class BRABETROSettingButton : BRABETROCategoryButtonBase
             //システム言語が日本語だった場合は日本語を代入する
             if (Application.systemLanguage == SystemLanguage.Japanese)
             {
-                currentPoint = (int)1;
+                currentPoint = 1;
             }
             else
             {
-                currentPoint = (int)0; //英語
+                currentPoint = 0; //英語
             }
         }
         else

@@ -100,7 +100,7 @@ public class MessageView : SingletonMonoBehaviour<MessageView> {
 	public void Show(MessageViewData data){
 		// Show is ignored while a message is shown or idling, so the caller's data is dropped
 		// instead of queued.
-		if ((int)state > (int)STATE.HIDE) {
+		if (state > STATE.HIDE) {
 			return;
 		}
 		state = STATE.SHOW;

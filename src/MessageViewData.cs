@@ -17,14 +17,13 @@ public class MessageData
     /// </summary>
     public MessageData Clone()
     {
-        var cloneData = new MessageData
+        return new MessageData
 
         {
             messageKey = this.messageKey,
             clip = this.clip,
             skippable = this.skippable
         };
-        return cloneData;
 
     }
 

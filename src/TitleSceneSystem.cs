@@ -31,7 +31,7 @@ public class TitleSceneSystem : MonoBehaviour
         });
 
         // Turns off all Unity logging from the title screen onward, including in later scenes.
-        Debug.unityLogger.logEnabled = (false);
+        Debug.unityLogger.logEnabled = false;
     }
 
     public BRABETROSettingViewManager settingView;
