@@ -9,7 +9,6 @@ using SensorToolkit;
 using Animancer;
 using Pathfinding;
 using UnityEngine.Rendering;
-using Pathfinding;
 
 /// <summary>
 /// Fake end-credits during a chase: when a chase begins it may roll the credits and their music,

@@ -8,7 +8,6 @@ using EasySelect;
 using SensorToolkit;
 using Animancer;
 using Pathfinding;
-using Pathfinding;
 
 public partial class EnemyKillTriggerEvent : EnemyEventBase
 {

@@ -9,7 +9,6 @@ using SensorToolkit;
 using Animancer;
 using Pathfinding;
 using UnityEngine.Rendering;
-using Pathfinding;
 
 /// <summary>
 /// Letter movie during a chase, with the same triggers and teardown as the fake credits.

@@ -9,7 +9,6 @@ using SensorToolkit;
 using Animancer;
 using Pathfinding;
 using UnityEngine.Rendering;
-using Pathfinding;
 using DarkTonic.MasterAudio;
 
 public partial class EnemyOpenDoorEvent : EnemyEventBase

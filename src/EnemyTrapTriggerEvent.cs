@@ -9,7 +9,6 @@ using SensorToolkit;
 using Animancer;
 using Pathfinding;
 using UnityEngine.Rendering;
-using Pathfinding;
 
 public partial class EnemyTrapTriggerEvent : EnemyEventBase
 {
