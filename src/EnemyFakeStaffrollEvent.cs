@@ -62,7 +62,7 @@ public class EnemyFakeStaffrollEvent : EnemyEventBase
                 endroll.endrollCanvas.blocksRaycasts = false;
                 SingletonMonoBehaviour<GameManager>.Instance.BGMReset();
                 state = STATE.WAIT;
-            }).AddTo(gameObject); ;
+            }).AddTo(gameObject);
 
     }
 

@@ -57,7 +57,7 @@ public class EnemyMovieLetterEvent : EnemyEventBase
             .Subscribe(x => {
                 movieLetter.Hide();
                 state = STATE.WAIT;
-            }).AddTo(gameObject); ;
+            }).AddTo(gameObject);
 
     }
 

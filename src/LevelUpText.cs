@@ -24,6 +24,6 @@ public class LevelUpText : MonoBehaviour
             label.text = "LV." + nowNumber.ToString("#,0") + "\nMAKINA";
         }).OnComplete(() => {
             label.text = "LV." + updateNumber.ToString() + "\nHITMAN";
-        }); ;
+        });
     }
 }

@@ -89,7 +89,7 @@ namespace EasySelect{
 		void Update(){
 			if(isUpdateCheckObject && tmpSelectorObject != null && tmpSelectorObject is SelectorLongTapObject){
 				UpdateLongTapObjectGUI((SelectorLongTapObject)tmpSelectorObject);
-			};
+			}
 		}
 
 	}
