@@ -17,7 +17,6 @@ public class ActionAstarWarp : AIAction
     public override bool Exec(AIActionManager manager)
     {
         AIPath path = manager.target.GetComponent<AIPath>();
-        Seeker seeker = manager.target.GetComponent<Seeker>();
         // Moves manager.target's AIPath; true clears its current path.
         path.Teleport(target.position, true);
         return true;

@@ -97,9 +97,7 @@ public class BossEventManager : SingletonMonoBehaviour<BossEventManager>
     {
         // The playlist volume is saved before the fade to 0 and restored afterwards, so the next
         // playlist does not start silent.
-        float tmpVol = 1.0f;
-
-        tmpVol = PlaylistController.InstanceByName("PlaylistController", true)._playlistVolume;
+        float tmpVol = PlaylistController.InstanceByName("PlaylistController", true)._playlistVolume;
         Debug.Log(tmpVol);
         PlaylistController.InstanceByName("PlaylistController", true).FadeToVolume(0, 2.0f,
             () => {

@@ -125,7 +125,4 @@ namespace Pathfinding
         }
     }
 
-    public class Seeker : MonoBehaviour
-    {
-    }
 }
