@@ -18,10 +18,9 @@ public class SetLocalProps : MonoBehaviour
     }
 
     public GameObjectChance SetData(Transform target) {
-        GameObjectChance result = new GameObjectChance() {
+        return new GameObjectChance() {
             Value = target.gameObject
         };
-        return result;
     }
 
     /// <summary>

@@ -17,10 +17,10 @@ public class ShowCase : MonoBehaviour
     /// </summary>
     void Update()
     {
-        int myChild = (int)Mathf.Floor(Time.time * (float)speed);
+        int myChild = (int)Mathf.Floor(Time.time * speed);
         for (int i = 0; i < childc; i++)
         {
-            if (i == (int)myChild)
+            if (i == myChild)
             {
                 transform.GetChild(i).gameObject.SetActive(true);
             }
