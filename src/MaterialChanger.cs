@@ -26,11 +26,11 @@ public class MaterialChanger : MonoBehaviour {
     /// </summary>
     public void GetMaterials() {
         data = new List<DefaultMeshData>();
-        Renderer[] mFilter = gameObject.GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < mFilter.Length; i++) {
+        Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < renderers.Length; i++) {
             DefaultMeshData subData = new DefaultMeshData();
-            subData.renderData = mFilter[i];
-            subData.materialData = mFilter[i].materials;
+            subData.renderData = renderers[i];
+            subData.materialData = renderers[i].materials;
             data.Add(subData);
         }
     }

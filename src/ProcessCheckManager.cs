@@ -15,24 +15,24 @@ public class ProcessCheckManager : SingletonMonoBehaviour<ProcessCheckManager>
 
     public bool IsStreamToolStartUp()
     {
-        bool isStd = false;
+        bool isStartUp = false;
         
         //配信イベント
-        var obsStates = new List<string>();
-        obsStates.Add("obs");
-        obsStates.Add("obs64");
-        obsStates.Add("XSplit_Broadcaster");
+        var toolNames = new List<string>();
+        toolNames.Add("obs");
+        toolNames.Add("obs64");
+        toolNames.Add("XSplit_Broadcaster");
 
-        for (int i = 0; i < obsStates.Count; i++)
+        for (int i = 0; i < toolNames.Count; i++)
         {
-            if (CheckProcess(obsStates[i]))
+            if (CheckProcess(toolNames[i]))
             {
-                isStd = true;
+                isStartUp = true;
                 break;
             }
         }
 
-        return isStd;
+        return isStartUp;
     }
 
     private bool CheckProcess(string targetName)
@@ -41,9 +41,9 @@ public class ProcessCheckManager : SingletonMonoBehaviour<ProcessCheckManager>
         if (IsPlayEvent()) return false;
         
         // Names are given without the .exe extension, as GetProcessesByName expects.
-        Process[] processy = Process.GetProcessesByName(targetName);
+        Process[] processes = Process.GetProcessesByName(targetName);
         bool state = false;
-        if (processy.Length >= 1)
+        if (processes.Length >= 1)
         {
             state = true;
         }

@@ -20,7 +20,7 @@ public class ScreenSaverManager : MonoBehaviour
 
     public Image img;
 
-    private bool isMove;
+    private bool isIdle;
 
     Sequence sq;
 
@@ -57,13 +57,13 @@ public class ScreenSaverManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // isMove is true when all four axes read exactly zero, which means the player is idle.
-        isMove = false;
+        // isIdle is true when all four axes read exactly zero.
+        isIdle = false;
         if (_pl.GetAxisRaw(horizontalKey) == 0 && _pl.GetAxisRaw(verticalKey) == 0 && _pl.GetAxis(mouseXKey) == 0 && _pl.GetAxis(mouseYKey) == 0) {
-            isMove = true;
+            isIdle = true;
         }
         
-        if (isMove) {
+        if (isIdle) {
             timerCount += Time.deltaTime;
         }else {
             timerCount = 0;
