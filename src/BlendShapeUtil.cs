@@ -68,10 +68,10 @@ public class BlendShapeUtil : MonoBehaviour
         BlinkEnabled(false);
         for (int i = 0; i < skin.sharedMesh.blendShapeCount; i++)
         {
-            var tem = skin.sharedMesh.GetBlendShapeName(i);
+            var shapeName = skin.sharedMesh.GetBlendShapeName(i);
             for (int j = 0; j < bd.Count; j++)
             {
-                if (bd[j].shapeName == tem)
+                if (bd[j].shapeName == shapeName)
                 {
                     if (isTween == false)
                     {
@@ -100,7 +100,7 @@ public class BlendShapeUtil : MonoBehaviour
         {
             for (int i = 0; i < skin.sharedMesh.blendShapeCount; i++)
             {
-                var tem = skin.sharedMesh.GetBlendShapeName(i);
+                var shapeName = skin.sharedMesh.GetBlendShapeName(i);
                 skin.SetBlendShapeWeight(i, 0);
             }
 
@@ -133,13 +133,13 @@ public class BlendShapeUtil : MonoBehaviour
         shape.data = new List<BlendShapeData>();
         for (int i = 0; i < skin.sharedMesh.blendShapeCount; i++)
         {
-            var tem = skin.sharedMesh.GetBlendShapeName(i);
+            var shapeName = skin.sharedMesh.GetBlendShapeName(i);
             var value = skin.GetBlendShapeWeight(i);
 
             if (value > 0)
             {
                 var bd = new BlendShapeData();
-                bd.shapeName = tem;
+                bd.shapeName = shapeName;
                 bd.value = value;
                 shape.data.Add(bd);
             }
@@ -163,17 +163,17 @@ public class BlendShapeUtil : MonoBehaviour
     {
         for (int i = 0; i < skin.sharedMesh.blendShapeCount; i++)
         {
-            var tem = skin.sharedMesh.GetBlendShapeName(i);
+            var shapeName = skin.sharedMesh.GetBlendShapeName(i);
 
             skin.SetBlendShapeWeight(i, 0);
 
         }
         for (int i = 0; i < skin.sharedMesh.blendShapeCount; i++)
         {
-            var tem = skin.sharedMesh.GetBlendShapeName(i);
+            var shapeName = skin.sharedMesh.GetBlendShapeName(i);
             if (i == _currentIndex)
             {
-                Debug.Log(tem);
+                Debug.Log(shapeName);
                 skin.SetBlendShapeWeight(i, 100);
             }
 

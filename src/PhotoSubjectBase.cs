@@ -41,16 +41,16 @@ public class PhotoSubjectBase : MonoBehaviour
             // pose.
             this.UpdateAsObservable().Where(x=>onPlayerCamRange).Subscribe(x=>
             {
-                var tmpData = EasySelectInventoryCore.Instance.GetSelectSlotItemData();
+                var heldItem = EasySelectInventoryCore.Instance.GetSelectSlotItemData();
 
                 if (!onPoseAnim)
                 {
-                    if(tmpData != null && tmpData.itemID == 36){
+                    if(heldItem != null && heldItem.itemID == 36){
                         anim.PlayAnim(poseClip);
                         onPoseAnim = true;
                     }
                 } else{
-                    if(tmpData == null || tmpData.itemID != 36){
+                    if(heldItem == null || heldItem.itemID != 36){
                         anim.PlayAnim(defaultClip);
                         onPoseAnim = false;
                     }

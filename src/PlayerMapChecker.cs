@@ -45,10 +45,10 @@ public class PlayerMapChecker : MonoBehaviour
         // the total.
         if (previousTile != null && previousTile.gameObject != null)
         {
-            var tmp = previousTile.gameObject.GetInstanceID();
-            if (moveRoomCount.Any(x => x == tmp) == false)
+            var instanceId = previousTile.gameObject.GetInstanceID();
+            if (moveRoomCount.Any(x => x == instanceId) == false)
             {
-                moveRoomCount.Add(tmp);
+                moveRoomCount.Add(instanceId);
             }
         }
 
