@@ -63,11 +63,11 @@ public class SimulatorTimeManager : SingletonMonoBehaviour<SimulatorTimeManager>
     {
         bool ret = false;
         // Seconds are ignored here, so 10:30 counts as reached anywhere within 10:30:xx.
-        float diff = (hour * 60f * 60f) + (min * 60f);
+        float target = (hour * 60f * 60f) + (min * 60f);
 
         float now = (timeData.hour * 60f * 60f) + (timeData.min * 60f);
         // At exactly the given time, this is already true.
-        if(diff <= now)
+        if(target <= now)
         {
             ret = true;
         }
@@ -77,10 +77,10 @@ public class SimulatorTimeManager : SingletonMonoBehaviour<SimulatorTimeManager>
     public bool HasOverTime(int hour, int min,float sec)
     {
         bool ret = false;
-        float diff = (hour * 60f * 60f) + (min * 60f) + sec;
+        float target = (hour * 60f * 60f) + (min * 60f) + sec;
 
         float now = (timeData.hour * 60f * 60f) + (timeData.min * 60f) + timeData.sec;
-        if (diff <= now)
+        if (target <= now)
         {
             ret = true;
         }
@@ -95,7 +95,7 @@ public class SimulatorTimeManager : SingletonMonoBehaviour<SimulatorTimeManager>
     public bool HasUnderTime(int hour, int min)
     {
         bool ret = false;
-        float diff = (hour * 60f * 60f) + (min * 60f);
+        float target = (hour * 60f * 60f) + (min * 60f);
 
         int resultHour = timeData.hour;
 
@@ -108,7 +108,7 @@ public class SimulatorTimeManager : SingletonMonoBehaviour<SimulatorTimeManager>
 
         float now = (resultHour * 60f * 60f) + (timeData.min * 60f);
         // Strict less-than, so the given time itself does not count as under.
-        if (diff < now)
+        if (target < now)
         {
             ret = true;
         }
@@ -122,22 +122,22 @@ public class SimulatorTimeManager : SingletonMonoBehaviour<SimulatorTimeManager>
     {
         // For example, with startHour 23, startMin 50 and addMin 20, the result is hour 24, min
         // 10; the hour does not wrap.
-        float diff = (startHour * 60f * 60f) + (startMin * 60f) + (addMin * 60f);
+        float total = (startHour * 60f * 60f) + (startMin * 60f) + (addMin * 60f);
 
         TimeDate backdata = new TimeDate();
-        backdata.hour = Mathf.FloorToInt(diff / 60f / 60f);
-        backdata.min = Mathf.FloorToInt((diff / 60f) % 60);
+        backdata.hour = Mathf.FloorToInt(total / 60f / 60f);
+        backdata.min = Mathf.FloorToInt((total / 60f) % 60);
         return backdata;
     }
 
     public TimeDate CreateTime(int addMin)
     {
         // Seconds and day are dropped from the copy.
-        float diff = (timeData.hour * 60f * 60f) + (timeData.min * 60f) + (addMin * 60f);
+        float total = (timeData.hour * 60f * 60f) + (timeData.min * 60f) + (addMin * 60f);
 
         TimeDate backdata = new TimeDate();
-        backdata.hour = Mathf.FloorToInt(diff / 60f / 60f);
-        backdata.min = Mathf.FloorToInt((diff / 60f) % 60);
+        backdata.hour = Mathf.FloorToInt(total / 60f / 60f);
+        backdata.min = Mathf.FloorToInt((total / 60f) % 60);
         return backdata;
     }
 
