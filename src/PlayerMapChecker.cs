@@ -133,16 +133,16 @@ public class PlayerMapChecker : MonoBehaviour
 
     public List<UnityEngine.GameObject> GetVisibleTilesMap()
     {
-        List<UnityEngine.GameObject> g = new List<UnityEngine.GameObject>();
+        List<UnityEngine.GameObject> maps = new List<UnityEngine.GameObject>();
         if (visibleTiles != null)
         {
             for (int i = 0; i < visibleTiles.Count; i++)
             {
-                g.Add(visibleTiles[i].gameObject);
+                maps.Add(visibleTiles[i].gameObject);
             }
         }
 
-        return g;
+        return maps;
     }
 
     /// <summary>
@@ -168,9 +168,9 @@ public class PlayerMapChecker : MonoBehaviour
             var start = visibleTiles.Count;
             for (int j = startIndex; j < start; j++)
             {
-                foreach (var o in visibleTiles[j].UsedDoorways)
+                foreach (var doorway in visibleTiles[j].UsedDoorways)
                 {
-                    var nextTile = o.ConnectedDoorway.Tile;
+                    var nextTile = doorway.ConnectedDoorway.Tile;
 
                     if (visibleTiles.Contains(nextTile) == false)
                     {
@@ -200,9 +200,9 @@ public class PlayerMapChecker : MonoBehaviour
             var start = visible.Count;
             for (int j = startIndex; j < start; j++)
             {
-                foreach (var o in visible[j].UsedDoorways)
+                foreach (var doorway in visible[j].UsedDoorways)
                 {
-                    var nextTile = o.ConnectedDoorway.Tile;
+                    var nextTile = doorway.ConnectedDoorway.Tile;
 
                     if (visible.Contains(nextTile) == false)
                     {
