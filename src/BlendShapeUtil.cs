@@ -100,7 +100,6 @@ public class BlendShapeUtil : MonoBehaviour
         {
             for (int i = 0; i < skin.sharedMesh.blendShapeCount; i++)
             {
-                var shapeName = skin.sharedMesh.GetBlendShapeName(i);
                 skin.SetBlendShapeWeight(i, 0);
             }
 

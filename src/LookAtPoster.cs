@@ -106,7 +106,6 @@ public class LookAtPoster : MonoBehaviour
         {
             for (int i = 0; i < mesh.sharedMesh.blendShapeCount; i++)
             {
-                var name = mesh.sharedMesh.GetBlendShapeName(i);
                 mesh.SetBlendShapeWeight(i, 0);
             }
         }
